@@ -1,0 +1,9 @@
+public class DataManager
+{
+
+
+}
+
+public class Data
+{
+}

@@ -1,0 +1,11 @@
+using System;
+
+
+namespace FENDEZA
+{
+    public enum DataValueType
+    {
+
+        None, Object, String, Int, Long, Double, Boolean
+    }
+}

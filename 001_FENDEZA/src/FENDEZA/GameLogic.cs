@@ -1,0 +1,33 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace FENDEZA
+{
+
+    public class GameLogic
+    {
+        public static void GameLogicStart()
+        {
+            GameProfile.LoadGameProfile();
+            GameInit();
+            QMonoSingleton<GameController>.I.StartCoroutine(GameLogics());
+        }
+        static void GameInit()
+        {
+            WindowsInfo.Init();
+            ABManager.Init();
+            AudioController.CreateAudioController();
+        }
+        static IEnumerator GameLogics()
+        {
+            yield return QMonoSingleton<GameController>.I.StartCoroutine(GameData.Data.LoadAll());
+            ABManager.PreLoadAB();
+            ScenesManager.LoadSceneAsync("Update", true);
+        }
+        public static void ComeBack()
+        {
+            ScenesManager.LoadingScene("Courtyard");
+        }
+    }
+}

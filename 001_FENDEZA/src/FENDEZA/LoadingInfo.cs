@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace FENDEZA
+{
+    public class LoadingInfo
+    {
+        public static List<string> windows = new List<string>() {
+            WindowsInfo.wLoading
+        };
+        public static List<string> DefauleWin = new List<string>() {
+        };
+    }
+}

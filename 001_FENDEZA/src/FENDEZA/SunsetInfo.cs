@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace FENDEZA
+{
+     public class SunsetInfo
+        {
+            public static List<string> windows = new List<string>() {
+                WindowsInfo.wBack,
+                WindowsInfo.wLoadingMask
+            };
+            public static List<string> DefauleWin = new List<string>() {
+                    WindowsInfo.wBack,
+                WindowsInfo.wLoadingMask
+            };
+        }
+    }

@@ -1,0 +1,137 @@
+/*
+ * Reads typed settings out of a LitJson object by key into variables the caller owns. The
+ * constructor keeps the object and its key set in static fields, so every TJson instance reads
+ * from whichever object was passed to the most recent constructor. Each LoadData overload checks
+ * the key first; when the key is absent it returns without touching the ref argument, so callers
+ * set their defaults before the call.
+ */
+using LitJson;
+using System.Collections.Generic;
+
+
+namespace FENDEZA
+{
+    public class TJson 
+    {
+        private static ICollection<string> JsonKeys;
+        private static JsonData Json;
+
+        public TJson(JsonData json) {
+            Json = json; JsonKeys = json.Keys;
+        }
+
+        public void LoadData(ref double floatConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            // The explicit cast needs the JSON value to hold exactly this type, otherwise LitJson
+            // throws InvalidCastException.
+            floatConfig = (double)Json[key];
+        }
+        public void LoadData(ref int intConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            intConfig = (int)Json[key];
+        }
+        public void LoadData(ref string stringConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            stringConfig = (string)Json[key];
+        }
+        public void LoadData(ref bool boolConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            boolConfig = (bool)Json[key];
+        }
+        public void LoadData(ref int[] intArrayConfig,string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData array = Json[key];
+            // The array is replaced rather than filled, so its length always matches the JSON
+            // array; an empty JSON array gives a zero-length array.
+            intArrayConfig = new int[array.Count];
+            for (int i = 0; i < array.Count; ++i)
+            {
+                intArrayConfig[i] = (int)array[i];
+            }
+        }
+        public void LoadData(ref float[] floatArrayConfig,string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData array = Json[key];
+            floatArrayConfig = new float[array.Count];
+            for (int i = 0; i < array.Count; ++i)
+            {
+                // Each element goes through a long cast before it widens to float, so the values
+                // in this JSON array have to be stored as whole numbers.
+                floatArrayConfig[i] = (long)array[i];
+            }
+        }
+        public void LoadData(ref string[] stringArrayConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData array = Json[key];
+            stringArrayConfig = new string[array.Count];
+            for (int i = 0; i < array.Count; ++i)
+            {
+                stringArrayConfig[i] = (string)array[i];
+            }
+        }
+        public void LoadData(ref Dictionary<string,string> strDicConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData dic = Json[key];
+            // The dictionary must already exist. It is emptied first, so the result holds exactly
+            // the JSON object's pairs and Add never meets a key left over from earlier.
+            strDicConfig.Clear();
+            // The keys are copied into a list so the loop can pair the i-th key with its value by
+            // index.
+            List<string> keys = new List<string>(dic.Keys);
+            for (int i = 0; i < dic.Count; ++i)
+            {
+                strDicConfig.Add(keys[i], (string)dic[keys[i]]);
+            }
+        }
+        public void LoadData(ref Dictionary<string,int> intDicConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData dic = Json[key];
+            intDicConfig.Clear();
+            List<string> keys = new List<string>(dic.Keys);
+            for (int i = 0; i < dic.Count; ++i)
+            {
+                intDicConfig.Add(keys[i], (int)dic[keys[i]]);
+            }
+        }
+
+        public void LoadData(ref Dictionary<string, float> floatDicConfig, string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData dic = Json[key];
+            floatDicConfig.Clear();
+            List<string> keys = new List<string>(dic.Keys);
+            for (int i = 0; i < dic.Count; ++i)
+            {
+                // As in the float array, each value is read as long first, so it has to be a whole
+                // number in the JSON.
+                floatDicConfig.Add(keys[i], (float)(long)dic[keys[i]]);
+            }
+        }
+
+        public void LoadData(ref Dictionary<string,Crop> PlantState,string key)
+        {
+            if (!JsonKeys.Contains(key)) return;
+            JsonData dic = Json[key];
+            PlantState.Clear();
+            List<string> keys = new List<string>(dic.Keys);
+            for (int i = 0; i < dic.Count; ++i)
+            {
+                // Each entry is written back to JSON text and mapped onto a new Crop, so
+                // JsonMapper fills the Crop's members by name.
+                var crop = JsonMapper.ToObject<Crop>(dic[keys[i]].ToJson());
+                PlantState.Add(keys[i], crop);
+            }
+        }
+    }
+
+
+}

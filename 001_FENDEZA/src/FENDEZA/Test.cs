@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using SimpleJSON;
+using UnityEngine;
+namespace FENDEZA
+{
+public class Test
+{
+public int ID { get; private set; }
+public string Path { get; private set; }
+        public static List<Test> ToList(DataStream data)
+        {
+            var lst = new List<Test>();
+            try
+            {
+                while (data.NextLine())
+                {
+                    var obj = new Test();
+                    obj.ID = data.GetInt();
+                    obj.Path = data.GetString();
+                    lst.Add(obj);
+                }
+            }
+            catch (Exception ex)
+            {
+                Debug.LogErrorFormat("xml error at [{0},{1}].{2}.{3}\n{4}\n"
+                    , data.Row, data.Column, ex.Message, data.TableName, ex.StackTrace);
+            }
+            return lst;
+        }
+}
+}

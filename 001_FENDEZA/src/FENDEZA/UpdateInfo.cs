@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace FENDEZA
+{
+    public class UpdateInfo
+    {
+        public static List<string> windows = new List<string>() {
+            WindowsInfo.wUpdate
+        };
+        public static List<string> DefauleWin = new List<string>() {
+             WindowsInfo.wUpdate
+        };
+    }
+}

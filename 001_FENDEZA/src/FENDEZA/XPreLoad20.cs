@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+namespace FENDEZA
+{
+public class XPreLoad20
+{
+     public int ID { get; private set; }
+     public string Path { get; private set; }
+     public string Name { get; private set; }
+     public static List<XPreLoad20> ToList(DataStream data)
+     {
+        List<XPreLoad20> list = new List<XPreLoad20> ();
+         try {
+         while(data.NextLine()){
+          XPreLoad20 item = new XPreLoad20 ();
+          item.ID=data.GetInt();
+          item.Path=data.GetString();
+          item.Name=data.GetString();
+         list.Add (item);
+        }
+       }
+       catch (Exception e) {
+            UnityEngine.Debug.LogErrorFormat ("xml error at [{0},{1}].{2}.{3}\n{4}\n",data.Row, data.Column, e.Message,data.TableName, e.StackTrace);
+      }
+      return list;
+   }
+}
+}

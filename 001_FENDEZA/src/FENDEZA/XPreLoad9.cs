@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+namespace FENDEZA
+{
+public class XPreLoad9
+{
+     public int ID { get; private set; }
+     public string Path { get; private set; }
+     public string Name { get; private set; }
+     public static List<XPreLoad9> ToList(DataStream data)
+     {
+        List<XPreLoad9> list = new List<XPreLoad9> ();
+         try {
+         while(data.NextLine()){
+          XPreLoad9 item = new XPreLoad9 ();
+          item.ID=data.GetInt();
+          item.Path=data.GetString();
+          item.Name=data.GetString();
+         list.Add (item);
+        }
+       }
+       catch (Exception e) {
+            UnityEngine.Debug.LogErrorFormat ("xml error at [{0},{1}].{2}.{3}\n{4}\n",data.Row, data.Column, e.Message,data.TableName, e.StackTrace);
+      }
+      return list;
+   }
+}
+}

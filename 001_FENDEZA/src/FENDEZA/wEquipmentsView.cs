@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace FENDEZA
+{
+    public class wEquipmentsView : View
+    {
+        private Button Btn_Mask;
+        public override void Init(GameObject view)
+        {
+            base.Init(view);
+            Btn_Mask = _view.transform.Find("Btn_Mask").GetComponent<Button>();
+            SetBtnEvent();
+        }
+
+        private void SetBtnEvent()
+        {
+            Btn_Mask.onClick.AddListener(onMaskClick);
+        }
+
+        private void onMaskClick()
+        {
+
+            WindowsController.HideWin("wEquipments");
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using USDT;
+
+namespace FENDEZA
+{
+    public class wHouseView : View
+    {
+
+        private Transform Go_Photo;
+        private Animator Ani_Photo;
+        private Transform Go_Audio;
+        private Animator Ani_Audio;
+        private Transform Go_Chair;
+        private Animator Ani_Chair;
+        private Transform Go_Sleep;
+        private Animator Ani_Sleep;
+        private Transform Go_Sweep;
+        private Animator Ani_Sweep;
+        private Transform Go_Write;
+        private Animator Ani_Write;
+        private Transform Go_Drawer;
+        private SpriteRenderer Sr_Drawer;
+        private Transform Go_Cupboard;
+        private SpriteRenderer Sr_Cupboard;
+        private Transform Go_Book;
+        private SpriteRenderer Sr_Book;
+
+
+        public override void Init(GameObject view)
+        {
+            base.Init(view);
+            Go_Photo = _view.transform.Find("Go_Photo");
+            Ani_Photo = Go_Photo.GetComponent<Animator>();
+            Go_Audio = _view.transform.Find("Go_Audio");
+            Ani_Audio = Go_Audio.GetComponent<Animator>();
+            Go_Chair = _view.transform.Find("Go_Chair");
+            Ani_Chair = Go_Chair.GetComponent<Animator>();
+            Go_Sleep = _view.transform.Find("Go_Sleep");
+            Ani_Sleep = Go_Sleep.GetComponent<Animator>();
+            Go_Sweep = _view.transform.Find("Go_Sweep");
+            Ani_Sweep = Go_Sweep.GetComponent<Animator>();
+            Go_Write = _view.transform.Find("Go_Write");
+            Ani_Write = Go_Write.GetComponent<Animator>();
+            Go_Drawer = _view.transform.Find("Go_Drawer");
+            Sr_Drawer = Go_Drawer.GetComponent<SpriteRenderer>();
+            Go_Cupboard = _view.transform.Find("Go_Cupboard");
+            Sr_Cupboard = Go_Cupboard.GetComponent<SpriteRenderer>();
+            Go_Book = _view.transform.Find("Go_Book");
+            Sr_Book = Go_Book.GetComponent<SpriteRenderer>();
+        }
+
+        public void Touch(GameObject GameObjec)
+        {
+
+            switch (GameObjec.name)
+            {
+                case "Go_Photo":
+                    TAnim.SwitchActionAnim(Ani_Photo, false, Ani_Photo.name.Split('_')[1] + "_Action");
+                    break;
+                case "Go_Audio":
+                    TAnim.SwitchActionAnim(Ani_Audio, false, Ani_Audio.name.Split('_')[1] + "_Action");
+                    break;
+                case "Go_Chair":
+                    TAnim.SwitchActionAnim(Ani_Chair, false, Ani_Chair.name.Split('_')[1] + "_Action");
+                    break;
+                case "Go_Sleep":
+                    TAnim.SwitchActionAnim(Ani_Sleep, false, Ani_Sleep.name.Split('_')[1] + "_Action");
+                    break;
+                case "Go_Sweep":
+                    TAnim.SwitchActionAnim(Ani_Sweep, false, Ani_Sweep.name.Split('_')[1] + "_Action");
+                    break;
+                case "Go_Write":
+                    TAnim.SwitchActionAnim(Ani_Write, false, Ani_Write.name.Split('_')[1] + "_Action");
+                    break;
+                case "Go_Drawer":
+                    SpriteStateSwitch(Sr_Drawer);
+                    break;
+                case "Go_Cupboard":
+                    SpriteStateSwitch(Sr_Cupboard);
+                    break;
+                case "Go_Book":
+                    SpriteStateSwitch(Sr_Book);
+                    break;
+            }
+        }
+
+        private void SpriteStateSwitch(SpriteRenderer sr)
+        {
+            sr.enabled = !sr.enabled;
+        }
+
+        public void DoubleTouch(GameObject obj)
+        {
+            if(obj.layer == 9)
+            {
+                foreach (Transform t in obj.GetComponentsInChildren<Transform>(true))
+                {
+                    t.gameObject.layer = 10;
+                }
+            } else if(obj.layer == 10)
+            {
+                foreach (Transform t in obj.GetComponentsInChildren<Transform>(true))
+                {
+                    t.gameObject.layer = 9;
+                }
+            }
+        }
+    }
+}

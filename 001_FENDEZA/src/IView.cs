@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public interface IView
+{
+    /// <summary>
+    /// Initialize the view
+    /// </summary> 
+    /// <param name="view"></param>
+    void Init(GameObject view);
+    
+}

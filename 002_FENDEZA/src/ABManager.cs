@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+
+namespace FENDEZA
+{
+	using UnityEngine;
+
+	public class ABManager
+	{
+		public static AssetBundleManifest manifest = null;
+		public static Dictionary<string, AssetBundle> LoadedAssetBundle = new Dictionary<string, AssetBundle> ();
+		private static List<string> ResidentAssetBundle = new List<string> (); 
+		private ABManager() {
+		}
+		public static void Init ()
+		{
+			foreach (var ab in LoadedAssetBundle) {
+				ab.Value.Unload (true);
+			}
+			LoadedAssetBundle.Clear ();
+
+			ResidentAssetBundle.Add ("sc_" + "House".ToLower() + ".ab");
+			ResidentAssetBundle.Add ("sc_" + "Courtyard".ToLower () + ".ab");
+
+			manifest = null;
+		}
+		public static void PreLoadAB()
+        {
+
+			LoadManifest("AssetBundles");
+
+			List<string> mAbNamesList = new List<string>();
+			mAbNamesList.Add("sc_" + "Update".ToLower() + ".ab");
+
+			LoadAssetBundles(mAbNamesList);
+
+			
+			mAbNamesList = new List<string>();
+			mAbNamesList.Add("sc_" + "Loading".ToLower() + ".ab");
+			
+			LoadAssetBundles(mAbNamesList);
+
+			mAbNamesList = new List<string>();
+			mAbNamesList.Add("a_seed.ab");
+
+			LoadAssetBundles(mAbNamesList);
+
+			mAbNamesList = new List<string>();
+			mAbNamesList.Add("a_crop.ab");
+
+			LoadAssetBundles(mAbNamesList);
+
+			mAbNamesList = new List<string>();
+			mAbNamesList.Add("a_thumbnail.ab");
+
+			LoadAssetBundles(mAbNamesList);
+		}
+
+		public static void LoadManifest (string name)
+		{
+			if (manifest != null)
+				return;
+			string incompletePath = TPath.GetDataPath ("AssetBundles/" + name);
+			AssetBundle assetBundle = AssetBundle.LoadFromFile (incompletePath);
+			manifest = assetBundle.LoadAsset<AssetBundleManifest> ("AssetBundleManifest");
+			assetBundle.Unload (false);
+		}
+
+		public static void LoadAssetBundles (List<string> abNames, Action onLoadCompleted = null)
+		{
+			LoadAssetBundlesDeep (abNames, onLoadCompleted);
+		}
+
+		private static void LoadAssetBundlesDeep(List<string> abNames, Action onLoadCompleted = null)
+		{
+			for (int i = 0; i < abNames.Count; i++)
+			{
+				string abName = abNames[i].ToLower ();
+				if (LoadedAssetBundle.ContainsKey (abName))
+                {
+					continue;
+				}
+
+				string[] deportList = manifest.GetAllDependencies(abName);
+				if (deportList.Length > 0)
+				{
+					LoadAssetBundlesDeep(new List<string>(deportList));
+				}
+
+				string incompletePath = TPath.GetDataPath ("AssetBundles/" + abName);
+
+				AssetBundle assetBundle = AssetBundle.LoadFromFile (incompletePath);
+
+				if (onLoadCompleted != null)
+					onLoadCompleted ();
+				LoadedAssetBundle.Add (abName, assetBundle);
+			}
+		}
+
+		public static void UnLoadAB(string abName,bool isDestory)
+        {
+			if (ResidentAssetBundle.Contains(abName)) return;
+			if (!LoadedAssetBundle.ContainsKey(abName)) return;
+			Debug.Log("卸载" + abName);
+			LoadedAssetBundle[abName].Unload(isDestory);
+			LoadedAssetBundle.Remove(abName);
+		}
+	}
+}

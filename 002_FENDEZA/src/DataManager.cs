@@ -1,0 +1,10 @@
+public class Data
+{
+}
+
+public class DataManager
+{
+    public DataManager()
+    {
+    }
+}

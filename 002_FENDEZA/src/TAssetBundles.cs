@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace FENDEZA
+{
+	public class TAssetBundles
+	{
+	}
+}

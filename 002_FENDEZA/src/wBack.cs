@@ -1,0 +1,40 @@
+using UnityEngine;
+
+namespace FENDEZA {
+	public class wBack : Presenter<wBackView>
+    {
+        public wBack()
+        {
+        }
+
+        public override void Init()
+        {
+        }
+
+        public override void OnClose()
+        {
+        }
+
+        public override void OnDestory()
+        {
+        }
+
+        public override void OnExit()
+        {
+        }
+
+        public override void OnHide()
+        {
+        }
+
+        public override void OnRefresh()
+        {
+        }
+
+        public override void OnShow()
+        {
+        }
+
+        public override void OnUpdate() { }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace FENDEZA
+{
+    public class wCrop : Presenter<wCropView>
+    {
+        public wCrop() { }
+
+        public override void Init() { }
+        public override void OnClose() { }
+        public override void OnDestory() { }
+        public override void OnExit() { }
+        public override void OnHide() { }
+        public override void OnRefresh() {
+            Plant.SetCrop(1);
+        }
+        public override void OnShow()
+        {
+            if (wCourtyardView.firstOpen)
+            {
+                _view.SetFirseOpen();
+            }
+        }
+        public override void OnUpdate() { }
+
+        public static void PlayFirstAnim()
+        {
+            _view.PlayFirstAnim();
+        }
+    }
+}

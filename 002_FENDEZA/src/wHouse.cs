@@ -1,0 +1,47 @@
+using UnityEngine;
+
+namespace FENDEZA
+{
+    public class wHouse : Presenter<wHouseView>
+    {
+        double lastTime = -1;
+        GameObject lastObj = null;
+        public wHouse() { }
+
+        public override void Init()
+        {
+            
+        }
+        public override void OnClose() { }
+        public override void OnDestory() { }
+        public override void OnExit() { }
+        public override void OnHide() { }
+        public override void OnRefresh() { }
+        public override void OnShow() { }
+
+        public override void OnUpdate()
+        {
+            if (_view.WinState == WindowsState.Busy)
+                return;
+            if (Input.GetMouseButtonDown(0))
+            {
+                Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+                RaycastHit hit;
+                if (Physics.Raycast(ray, out hit))
+                {
+                    //双击检测
+                    if (Time.realtimeSinceStartup - lastTime <= 0.3f && lastObj == hit.collider.gameObject)
+                    {
+                        _view.DoubleTouch(hit.collider.gameObject);
+                    }
+                    else
+                    {
+                        _view.Touch(hit.collider.gameObject);
+                    }
+                    lastTime = Time.realtimeSinceStartup;
+                    lastObj = hit.collider.gameObject;
+                }
+            }
+        }
+    }
+}
