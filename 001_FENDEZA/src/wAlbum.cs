@@ -4,6 +4,8 @@
  * pages.
  */
 using UnityEngine;
+namespace FENDEZA
+{
 
 public class wAlbum : Presenter<wAlbumView>
 {
@@ -61,4 +63,5 @@ public class wAlbum : Presenter<wAlbumView>
     {
 
     }
+}
 }

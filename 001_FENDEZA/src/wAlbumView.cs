@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+namespace FENDEZA
+{
 
 public class wAlbumView : View
 {
@@ -524,4 +526,5 @@ public class wAlbumView : View
 
     #endregion
 
+}
 }

@@ -3,6 +3,8 @@
  * lives in wBackView.
  */
 using UnityEngine;
+namespace FENDEZA
+{
 
 public class wBack : Presenter<wBackView>
 {
@@ -45,4 +47,5 @@ public class wBack : Presenter<wBackView>
     {
 
     }
+}
 }

@@ -5,6 +5,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+namespace FENDEZA
+{
 
 public class wBackView : View
 {
@@ -58,4 +60,5 @@ public class wBackView : View
         });
     }
 
+}
 }

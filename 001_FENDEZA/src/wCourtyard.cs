@@ -4,6 +4,8 @@
  * from the main camera, and any collider it hits is passed to the view's Touch.
  */
 using UnityEngine;
+namespace FENDEZA
+{
 
 public class wCourtyard : Presenter<wCourtyardView>
 {
@@ -60,4 +62,5 @@ public class wCourtyard : Presenter<wCourtyardView>
             }
         }
     }
+}
 }

@@ -97,7 +97,7 @@ namespace FENDEZA
 			}
 		}
 
-		public static void UnLoadAB(string abName,bool isDestory)
+		public static void UnLoadAB(string abName,bool isDestory = false)
         {
 			if (ResidentAssetBundle.Contains(abName)) return;
 			if (!LoadedAssetBundle.ContainsKey(abName)) return;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using QFramework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

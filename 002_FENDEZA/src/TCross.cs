@@ -2,11 +2,8 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Stack;
 using ILRuntime.CLR.Method;
 using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Utils;
 
 namespace FENDEZA
 {

@@ -93,7 +93,7 @@ namespace FENDEZA
             return path;
         }
 
-        public static void CreateDirectory(string path, bool isDir)
+        public static void CreateDirectory(string path, bool isDir = false)
         {
             if (isDir)
             {

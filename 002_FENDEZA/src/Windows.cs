@@ -2,9 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using ILRuntime.CLR.Method;
-using ILRuntime.Runtime.Intepreter;
 using ILRuntime.CLR.TypeSystem;
-using ILRuntime.Runtime;
 
 public abstract class Windows_Base : MonoBehaviour
 {

@@ -55,7 +55,7 @@ namespace FENDEZA
                     {
                         win.gameObject.AddComponent<Windows_IOS>();
                     }
-                    else if (GameController.mode == AppMode.Develop)
+                    else if (GameController.mode == AppMode.Developing)
                     {
                         win.gameObject.AddComponent<Windows_Develop>();
                     }

@@ -92,7 +92,7 @@ namespace FENDEZA
         /// </summary>
         /// <param name="abName"></param>
         /// <param name="isDestory">是否清除内存</param>
-        public static void UnLoadAB(string abName, bool isDestory)
+        public static void UnLoadAB(string abName, bool isDestory = false)
         {
             if (ResidentAssetBundle.Contains(abName))
                 return;

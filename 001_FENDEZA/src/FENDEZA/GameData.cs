@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SimpleJSON;
 using UnityEngine;
 using Object = UnityEngine.Object;
 namespace FENDEZA

@@ -35,15 +35,15 @@ namespace FENDEZA
                     reqTrans = Canvas.transform.Find(allWin[i]);
                 if (reqTrans.GetComponent<Windows_Base>() == null)
                 {
-                    if (GameController.mode == AppMode.安卓发布)
+                    if (GameController.mode == AppMode.Android)
                     {
                         reqTrans.gameObject.AddComponent<Windows_Android>();
                     }
-                    else if (GameController.mode == AppMode.IOS发布)
+                    else if (GameController.mode == AppMode.IOS)
                     {
                         reqTrans.gameObject.AddComponent<Windows_IOS>();
                     }
-                    else if (GameController.mode == AppMode.开发模式)
+                    else if (GameController.mode == AppMode.Developing)
                     {
                         reqTrans.gameObject.AddComponent<Windows_Develop>();
                     }

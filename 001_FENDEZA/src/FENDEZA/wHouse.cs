@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using USDT;
 
 namespace FENDEZA
 {

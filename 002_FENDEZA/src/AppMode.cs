@@ -1,0 +1,9 @@
+namespace FENDEZA
+{
+	public enum AppMode
+	{
+		Developing,
+		Android,
+		IOS,
+	}
+}

@@ -1,0 +1,8 @@
+namespace FENDEZA
+{
+	public enum UnityLayer
+	{
+		House = 9,
+		HouseOverview = 10,
+	}
+}
