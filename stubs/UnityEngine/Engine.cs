@@ -41,9 +41,10 @@ namespace UnityEngine
             Run(() => Time.time >= end, int.MaxValue);
         }
 
-        /// <summary>Destroys every object and forgets all pending work: a fresh player.</summary>
+        /// <summary>Destroys every object and forgets all pending work and SceneLoading handlers: a fresh player.</summary>
         public static void Reset()
         {
+            SceneLoading = null;
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); sceneLoads.Clear(); playing.Clear();
             ActiveScene = "";
