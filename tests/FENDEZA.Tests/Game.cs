@@ -14,7 +14,7 @@ namespace FENDEZA.Tests
 {
     public static class Game
     {
-        public static readonly string Data = Path.Combine(Path.GetTempPath(), "fendeza-tests", "data");
+        public static readonly string Data = Path.Combine(AppContext.BaseDirectory, "test-data");
 
         [ModuleInitializer]
         internal static void SetDataFolder() { Environment.SetEnvironmentVariable("FENDEZA_DATA", Data); }
