@@ -188,14 +188,14 @@ namespace FENDEZA
         {
             string str = "";
             int day = 24 * 60 * 60;
-            if (second > day)
+            if (second >= day)
             {
                 int t = second % day;
                 str = str + ((second - t) / day) + "天";
                 second = t;
             }
             int hour = 60 * 60;
-            if (second > hour)
+            if (second >= hour)
             {
                 int t = second % hour;
                 str = str + ((second - t) / hour) + "小时";
@@ -203,7 +203,7 @@ namespace FENDEZA
             }
             int minute = 60;
 
-            if (second > minute)
+            if (second >= minute)
             {
                 int t = second % minute;
                 str = str + ((second - t) / minute) + "分";
