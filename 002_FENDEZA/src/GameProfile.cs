@@ -63,7 +63,7 @@ namespace FENDEZA
 			{
 				reader = new StreamReader(path);
 				string json = reader.ReadToEnd();
-				Config = JsonMapper.ToObject<GameConfigData>(json);
+				Config = JsonMapper.ToObject<GameConfigData>(json) ?? throw new JsonException(path);
 				Debug.Log(path + "读取成功");
 				return true;
 			}
@@ -112,7 +112,7 @@ namespace FENDEZA
 			{
 				reader = new StreamReader(path);
 				string json = reader.ReadToEnd();
-				Profile = JsonMapper.ToObject<GameProfileData>(json);
+				Profile = JsonMapper.ToObject<GameProfileData>(json) ?? throw new JsonException(path);
 				Debug.Log(path + "读取成功");
 				return true;
 			}

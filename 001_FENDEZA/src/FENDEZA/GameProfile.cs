@@ -64,7 +64,7 @@ public class GameProfile
         {
             sr = new StreamReader(path);
             string jsonStr = sr.ReadToEnd();
-            Config = JsonMapper.ToObject<GameConfigData>(jsonStr);
+            Config = JsonMapper.ToObject<GameConfigData>(jsonStr) ?? throw new JsonException(path);
             UnityEngine.Debug.Log(path + "读取成功");
             return true;
         }
@@ -109,7 +109,7 @@ public class GameProfile
         {
             sr = new StreamReader(path);
             string jsonStr = sr.ReadToEnd();
-            Profile = JsonMapper.ToObject<GameProfileData>(jsonStr);
+            Profile = JsonMapper.ToObject<GameProfileData>(jsonStr) ?? throw new JsonException(path);
             UnityEngine.Debug.Log(path + "读取成功");
             return true;
         }
