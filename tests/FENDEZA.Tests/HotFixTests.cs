@@ -1,0 +1,61 @@
+// Jobs 2 and 3: the game started from HotFix_Project.dll, loaded with Assembly.Load (Android) and into
+// ILRuntime's AppDomain with its pdb (IOS); the hot-fix part then runs the game.
+using System;
+using System.IO;
+using FENDEZA;
+using UnityEngine;
+using Xunit;
+
+namespace FENDEZA.Tests
+{
+    public class HotFixTests : IDisposable
+    {
+        public void Dispose() { GameController.mode = AppMode.Developing; }
+
+        /// <summary>A type of the hot-fix part, as the game reaches it in the current mode.</summary>
+        static Type HotFix(string name)
+        {
+            return GameController.mode == AppMode.IOS
+                ? GameController.I.Appdomain.LoadedTypes[name].ReflectionType
+                : GameController.I.Assembly.GetType(name);
+        }
+
+        [Theory]
+        [InlineData(AppMode.Android)]
+        [InlineData(AppMode.IOS)]
+        public void BootRunsTheHotFixGameAndItsWindows(AppMode mode)
+        {
+            Game.Fresh(mode);
+            Directory.CreateDirectory(Path.Combine(Game.Data, "Save"));
+            File.WriteAllText(Path.Combine(Game.Data, "Save", "GameConfig"),
+                "{\"soundVolume\":1.0,\"musicVolume\":1.0,\"soundSourceVolume\":0.3,\"musicSourceVolume\":0.5}");
+            GameObject window = null;
+            Game.Boot(scene =>
+            {
+                if (scene != "Update") return;
+                GameObject root = new GameObject("Root");
+                new GameObject("Canvas").transform.SetParent(root.transform);
+                window = new GameObject("wUpdate");
+                window.transform.SetParent(root.transform.Find("Canvas"));
+            });
+            Game.RunUntil(() => window != null && window.GetComponent<Windows_Base>() != null);
+
+            Type gameData = HotFix("FENDEZA.GameData");
+            Assert.Equal("HotFix_Project", gameData.Assembly.GetName().Name);
+            Assert.True((bool)gameData.GetProperty("IsCompleted").GetValue(gameData.GetProperty("Data").GetValue(null)));
+            Assert.True(File.Exists(Path.Combine(Game.Data, "Save", "GameProfile")));
+            Assert.NotNull(HotFix("FENDEZA.GameProfile").GetField("Profile").GetValue(null));
+            AudioSource music = AudioController.I.GetComponent<AudioSource>();
+            Assert.Equal(0.5f, music.volume, 3);
+
+            Assert.IsType(mode == AppMode.IOS ? typeof(Windows_IOS) : typeof(Windows_Android), window.GetComponent<Windows_Base>());
+            View view = (View)HotFix("FENDEZA.wUpdate").BaseType.GetField("_view").GetValue(null);
+            Assert.Equal("HotFix_Project", view.GetType().Assembly.GetName().Name);
+            Assert.Same(window, view._view);
+            Assert.Equal(WindowsState.Show, view.WinState);
+            if (mode != AppMode.IOS) return;
+            Assert.Contains(typeof(Action<float>), GameController.I.Appdomain.DelegateManager.Registered);
+            Assert.IsType<CoroutineAdapter>(GameController.I.Appdomain.CrossBindingAdaptors[typeof(System.Collections.IEnumerator)]);
+        }
+    }
+}
