@@ -1,0 +1,239 @@
+// Windows and screens (jobs 8 to 13, and the come back of 23) in Developing mode: the game boots through
+// the Update and Loading scenes to the Courtyard, whose objects Scenes.Build puts in, and the tests click
+// the real buttons and touch the scene.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace FENDEZA.Tests
+{
+    public class ScreenTests
+    {
+        static string Scene { get { return SceneManager.GetActiveScene().name; } }
+        static bool Open(string win) { return WindowsController.m_openWin.ContainsKey(win); }
+        static bool InCourtyard() { return Scene == ScenesInfo.Courtyard && Open("wCourtyard"); }
+        /// <summary>The object at that path under Root, active or not.</summary>
+        static GameObject Find(string path) { return WindowsController.Root.transform.Find(path).gameObject; }
+        static void Click(string path) { Find(path).GetComponent<Button>().onClick.Invoke(); }
+        static AudioSource Music { get { return AudioController.I.GetComponents<AudioSource>()[0]; } }
+        static AudioSource Effect { get { return AudioController.I.GetComponents<AudioSource>()[1]; } }
+
+        /// <summary>A fresh player booted to the Courtyard, with or without its first-open intro.</summary>
+        static void ToCourtyard(bool firstOpen = false)
+        {
+            Game.Fresh();
+            wCourtyardView.firstOpen = firstOpen;
+            Game.Boot(Scenes.Build);
+            Game.RunUntil(InCourtyard);
+        }
+
+        static void ComeBack()
+        {
+            GameLogic.ComeBack();
+            Game.RunUntil(() => Scene == ScenesInfo.Loading);
+            Game.RunUntil(InCourtyard);
+        }
+
+        [Fact]
+        public void Windows_go_from_not_yet_open_to_open_and_closed_and_a_busy_view_stays()
+        {
+            ToCourtyard(firstOpen: true);
+            Assert.Equal(new[] { "wCourtyard", "wMenu", "wCrop", "wLoadingMask" }, WindowsController.m_openWin.Keys);
+            Assert.Equal(8, WindowsController.m_notWin.Count);
+            Game.RunUntil(() => WindowsController.m_closeWin.ContainsKey("wLoadingMask"));   // at the end of its animation
+            Assert.False(Find("Canvas/wLoadingMask").activeSelf);
+
+            GameObject win = Find("Canvas/wEquipments");
+            CanvasGroup group = win.GetComponent<CanvasGroup>();
+            WindowsController.ShowWin("wEquipments");
+            wEquipmentsView view = Presenter<wEquipmentsView>._view;
+            Assert.True(Open("wEquipments") && win.activeSelf && group.alpha == 1 && group.interactable);
+            Assert.Equal(WindowsState.Show, view.WinState);
+            Assert.Equal(win.transform.parent.childCount - 1, win.transform.GetSiblingIndex());
+
+            Click("Canvas/wEquipments/Btn_Mask");
+            Assert.True(WindowsController.m_closeWin.ContainsKey("wEquipments") && win.activeSelf);
+            Assert.Equal(WindowsState.Hide, view.WinState);
+            Assert.Equal(new Vector3(0, -10000, 0), win.transform.localPosition);
+            Assert.False(group.alpha == 1 || group.interactable || group.blocksRaycasts);
+
+            WindowsController.ShowWin("wEquipments");
+            Assert.Same(view, Presenter<wEquipmentsView>._view);
+            Assert.Equal(WindowsState.Show, view.WinState);
+            Assert.Equal(Vector3.zero, win.transform.localPosition);
+            WindowsController.CloseWin("wEquipments");
+            Assert.Equal(WindowsState.Close, view.WinState);
+            Assert.False(win.activeSelf);
+
+            // The menu waits, Busy, for the intro: hiding it leaves it where it is.
+            Assert.Equal(WindowsState.Busy, Presenter<wMenuView>._view.WinState);
+            WindowsController.HideWin("wMenu");
+            Assert.Equal(Vector3.zero, Find("Canvas/wMenu").transform.localPosition);
+        }
+
+        [Fact]
+        public void Coming_back_goes_through_Loading_which_lets_the_scene_in_at_0_9()
+        {
+            ToCourtyard();
+            Assert.Contains("sc_courtyard.ab", ABManager.LoadedAssetBundle.Keys);   // resident: kept after the load
+
+            WindowsInfo.AddDefauleWinBeforeMask(CourtyardInfo.DefauleWin, "wStore");
+            try
+            {
+                GameLogic.ComeBack();
+                Game.RunUntil(() => Scene == ScenesInfo.Loading && Open("wLoading"));
+                AsyncOperation load = (AsyncOperation)typeof(wLoading).GetField("loadScene", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Game.RunUntil(() => load.progress >= 0.9f);
+                Assert.False(load.allowSceneActivation || load.isDone);
+                Game.RunUntil(InCourtyard, 2);
+                Assert.Equal(new[] { "wCourtyard", "wMenu", "wCrop", "wStore", "wLoadingMask" }, WindowsController.m_openWin.Keys);
+                Transform mask = Find("Canvas/wLoadingMask").transform;
+                Assert.Equal(mask.parent.childCount - 1, mask.GetSiblingIndex());
+            }
+            finally { CourtyardInfo.DefauleWin.Remove("wStore"); }
+
+            // A scene whose bundle isn't resident: loaded for the change, unloaded once the scene is in.
+            ScenesManager.LoadingScene(ScenesInfo.Sunset);
+            Game.RunUntil(() => Scene == ScenesInfo.Loading);
+            Assert.Contains("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
+            Game.RunUntil(() => Scene == ScenesInfo.Sunset && Open("wBack"));
+            Assert.DoesNotContain("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
+            Assert.Contains("sc_courtyard.ab", ABManager.LoadedAssetBundle.Keys);
+        }
+
+        [Fact]
+        public void First_open_intro_then_touching_the_boat()
+        {
+            ToCourtyard(firstOpen: true);
+            GameObject first = Find("wCourtyard/Go_First");
+            wMenuView menu = Presenter<wMenuView>._view;
+            Assert.True(first.activeSelf);
+            Assert.False(Find("Canvas/wMenu").GetComponent<CanvasGroup>().interactable);
+
+            Scenes.Tap(first);
+            Assert.Equal(WindowsState.Busy, Presenter<wCourtyardView>._view.WinState);
+            Assert.Equal("FirstLoad", Music.clip.name);
+            Game.RunUntil(() => !first.activeSelf);
+            Assert.False(wCourtyardView.firstOpen);
+            Assert.True(GameController.I.isStarted);
+            Assert.Equal(WindowsState.Show, menu.WinState);
+            Assert.Equal(WindowsState.Show, Presenter<wCropView>._view.WinState);
+            Assert.True(Find("Canvas/wMenu").GetComponent<CanvasGroup>().interactable && Find("Canvas/wCrop").GetComponent<CanvasGroup>().interactable);
+            Assert.True(Music.clip.name == "Music" && Music.isPlaying && Music.loop);
+
+            GameObject boat = Find("wCourtyard/Go_Boat");
+            Scenes.Tap(boat);
+            Assert.True(boat.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Boat_Action"));
+            Assert.Equal("Boat", Effect.OneShots.Last().name);
+        }
+
+        [Fact]
+        public void A_plot_notice_opens_the_seeds_by_pages_of_three_and_plants_one()
+        {
+            ToCourtyard();
+            Click("Canvas/wCrop/CropNotice/Notice2/Btn_PlantNotice");
+            Assert.True(Open("wPlant"));
+            Assert.Equal(2, wPlantView.landIndex);
+
+            Func<int, string> name = k => GameData.Data.Seed[GameProfile.Profile.seeds[k].ID].Name;
+            Func<string[]> page = () => Enumerable.Range(1, 3).Select(i => Find("Canvas/wPlant/Grid_Seed/Seed" + i + "/Name").GetComponent<Text>().text).ToArray();
+            Assert.Equal(new[] { name(0), name(1), name(2) }, page());
+            Click("Canvas/wPlant/Button_Left");
+            Assert.Equal(name(0), page()[0]);
+            Click("Canvas/wPlant/Button_Right");
+            Click("Canvas/wPlant/Button_Right");
+            Assert.Equal(new[] { name(6), name(7), "" }, page());
+            Assert.False(Find("Canvas/wPlant/Grid_Seed/Seed3").activeSelf);
+            Click("Canvas/wPlant/Button_Right");
+            Click("Canvas/wPlant/Button_Left");
+            Assert.Equal(new[] { name(3), name(4), name(5) }, page());
+
+            int id = GameProfile.Profile.seeds[4].ID;
+            Click("Canvas/wPlant/Grid_Seed/Seed2/Button_Plant");
+            Assert.Equal(98, GameProfile.Profile.seed[id.ToString()].Count);
+            Assert.Equal("98", Find("Canvas/wPlant/Grid_Seed/Seed2/Num").GetComponent<Text>().text);
+            Assert.True(WindowsController.m_closeWin.ContainsKey("wPlant"));
+
+            Assert.True(GameProfile.LoadProfile(TPath.Sys_persistentDataPath + "Save/GameProfile"));   // as saved
+            Crop crop = GameProfile.Profile.crop["2"];
+            Assert.True(crop.seedID == id && crop.times == 3);
+            Assert.InRange((DateTime.Now - crop.plantTime).TotalSeconds, -1, 60);
+            Assert.Equal(98, GameProfile.Profile.seed[id.ToString()].Count);
+
+            Transform land = Find("wCourtyard/Go_CropLand").transform.GetChild(1);
+            Assert.True(land.Find("Seed").gameObject.activeSelf);
+            Assert.False(land.Find("Image").gameObject.activeSelf || land.GetComponent<BoxCollider>().enabled);
+            Assert.False(Find("Canvas/wCrop/CropNotice/Notice2/Btn_PlantNotice").activeSelf);
+        }
+
+        [Fact]
+        public void A_crop_gives_three_harvests_after_three_minutes_and_its_coins_on_the_last()
+        {
+            ToCourtyard();
+            int id = GameProfile.Profile.seeds[0].ID;
+            Crop crop = new Crop(id, DateTime.Now.AddMinutes(-2.5));
+            GameProfile.Profile.crop.Add("1", crop);
+            ComeBack();
+            GameObject land = Find("wCourtyard/Go_CropLand").transform.GetChild(0).gameObject;
+            Assert.True(land.transform.Find("Image").gameObject.activeSelf);   // growing
+            Scenes.Tap(land);
+            Plant.HarvestCrop(1);
+            Assert.Equal(3, crop.times);
+
+            crop.plantTime = crop.plantTime.AddMinutes(-1);   // the stored time, moved: three minutes have passed
+            ComeBack();
+            GameObject mature = land.transform.Find("Mature").gameObject;
+            Assert.True(mature.activeSelf && land.GetComponent<BoxCollider>().enabled);
+            Scenes.Tap(land);
+            Assert.True(mature.transform.GetChild(0).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Crop1_Action"));
+            Scenes.Tap(land);
+            Assert.True(crop.times == 1 && GameProfile.Profile.Currency == 0);
+            Scenes.Tap(land);
+
+            int coins = GameData.Data.Seed[id].OutPut;
+            Assert.True(coins > 0);
+            Assert.Equal(coins, GameProfile.Profile.Currency);
+            Assert.False(GameProfile.Profile.crop.ContainsKey("1"));
+            Assert.Equal(coins.ToString(), Find("Canvas/wMenu/Go_Seed/Num").GetComponent<Text>().text);
+            Game.RunUntil(() => !mature.activeSelf);   // when the last harvest's animation ends
+            Assert.False(land.GetComponent<BoxCollider>().enabled || land.transform.Find("Image").gameObject.activeSelf);
+            Assert.True(Find("Canvas/wCrop/CropNotice/Notice1/Btn_PlantNotice").activeSelf);
+        }
+
+        [Fact]
+        public void The_menu_opens_its_windows_and_sub_menu_and_changes_scene_after_the_click()
+        {
+            ToCourtyard();
+            Assert.False(Find("Canvas/wMenu/Btn_Courtyard").activeSelf);
+            Transform three = Find("Canvas/wMenu/Go_Three").transform;
+            Click("Canvas/wMenu/Btn_Three");
+            Click("Canvas/wMenu/Btn_Three");
+            Assert.Equal(-200, three.localPosition.y);
+            Assert.Equal(200, Find("Canvas/wMenu/Btn_Three").transform.localPosition.y);
+            Scenes.Tap(Find("wCourtyard/Go_Background"));
+            Assert.Equal(0, three.localPosition.y);
+
+            foreach (var (button, win) in new[] { ("Btn_Equipments", "wEquipments"), ("Btn_Store", "wStore"),
+                ("Go_Three/Btn_Setting", "wSound"), ("Go_Three/Btn_Items", "wItems"), ("Go_Three/Btn_Album", "wAlbum") })
+            {
+                Click("Canvas/wMenu/" + button);
+                Assert.True(Open(win) && Find("Canvas/" + win).activeSelf, win);
+            }
+
+            Currency.Add(30);
+            Click("Canvas/wMenu/Btn_House");
+            Assert.Equal("ButtonClick", Effect.OneShots.Last().name);
+            Assert.Equal(ScenesInfo.Courtyard, Scene);   // the scene changes once the click's sound ends
+            Game.RunUntil(() => Scene == ScenesInfo.House && Open("wHouse"));
+            Assert.Equal("30", Find("Canvas/wMenu/Go_Seed/Num").GetComponent<Text>().text);
+            Assert.False(Find("Canvas/wMenu/Btn_House").activeSelf);
+
+            Click("Canvas/wMenu/Btn_Courtyard");
+            Game.RunUntil(InCourtyard);
+        }
+    }
+}
