@@ -26,6 +26,7 @@ namespace FENDEZA.Tests
         static void ToCourtyard(bool firstOpen = false)
         {
             Game.Fresh();
+            TImage._abDic.Clear();   // bundles cached by an earlier boot in this process
             wCourtyardView.firstOpen = firstOpen;
             Game.Boot(Scenes.Build);
             Game.RunUntil(InCourtyard);
@@ -98,7 +99,7 @@ namespace FENDEZA.Tests
 
             // A scene whose bundle isn't resident: loaded for the change, unloaded once the scene is in.
             ScenesManager.LoadingScene(ScenesInfo.Sunset);
-            Game.RunUntil(() => Scene == ScenesInfo.Loading);
+            Game.RunUntil(() => Scene == ScenesInfo.Loading && Open("wLoading"));
             Assert.Contains("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
             Game.RunUntil(() => Scene == ScenesInfo.Sunset && Open("wBack"));
             Assert.DoesNotContain("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
@@ -142,6 +143,7 @@ namespace FENDEZA.Tests
             Func<int, string> name = k => GameData.Data.Seed[GameProfile.Profile.seeds[k].ID].Name;
             Func<string[]> page = () => Enumerable.Range(1, 3).Select(i => Find("Canvas/wPlant/Grid_Seed/Seed" + i + "/Name").GetComponent<Text>().text).ToArray();
             Assert.Equal(new[] { name(0), name(1), name(2) }, page());
+            Assert.Equal(GameData.Data.Seed[GameProfile.Profile.seeds[0].ID].IconID.ToString(), Find("Canvas/wPlant/Grid_Seed/Seed1/Image").GetComponent<Image>().sprite.name);
             Click("Canvas/wPlant/Button_Left");
             Assert.Equal(name(0), page()[0]);
             Click("Canvas/wPlant/Button_Right");
@@ -178,14 +180,16 @@ namespace FENDEZA.Tests
             Crop crop = new Crop(id, DateTime.Now.AddMinutes(-2.5));
             GameProfile.Profile.crop.Add("1", crop);
             ComeBack();
-            GameObject land = Find("wCourtyard/Go_CropLand").transform.GetChild(0).gameObject;
-            Assert.True(land.transform.Find("Image").gameObject.activeSelf);   // growing
+            Func<GameObject> plot = () => Find("wCourtyard/Go_CropLand").transform.GetChild(0).gameObject;
+            GameObject land = plot();
+            Assert.Equal("2", land.transform.Find("Image").GetComponent<SpriteRenderer>().sprite.name);   // growing: two minutes
             Scenes.Tap(land);
             Plant.HarvestCrop(1);
             Assert.Equal(3, crop.times);
 
             crop.plantTime = crop.plantTime.AddMinutes(-1);   // the stored time, moved: three minutes have passed
             ComeBack();
+            land = plot();
             GameObject mature = land.transform.Find("Mature").gameObject;
             Assert.True(mature.activeSelf && land.GetComponent<BoxCollider>().enabled);
             Scenes.Tap(land);
