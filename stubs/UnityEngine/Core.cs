@@ -82,11 +82,11 @@ namespace UnityEngine
     /// <summary>Input. Press is the stand-in's own way to press the mouse for one frame; Unity has none.</summary>
     public static class Input
     {
-        static bool down, pressed;
+        static bool down;
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static void Press(Vector3 screenPosition) { mousePosition = screenPosition; pressed = true; down = true; }
-        internal static void EndFrame() { if (pressed) pressed = false; else down = false; }
+        public static void Press(Vector3 screenPosition) { mousePosition = screenPosition; down = true; }
+        internal static void EndFrame() { down = false; }
     }
 
     public struct Ray
