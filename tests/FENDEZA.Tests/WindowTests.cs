@@ -19,6 +19,7 @@ namespace FENDEZA.Tests
         static void Courtyard()
         {
             Game.Fresh();
+            TImage._abDic.Clear(); // bundles cached by an earlier test's boot, unloaded by this one's
             Game.Boot(Scenes2.Put);
             Arrive("Courtyard", "wCourtyard");
             if (wCourtyardView.firstOpen)
@@ -173,6 +174,7 @@ namespace FENDEZA.Tests
             Touch("wHouse/Go_Drawer");
             Assert.False(Get<SpriteRenderer>("wHouse/Go_Drawer").enabled);
             Engine.RunSeconds(0.5f);
+            Assert.Equal(9, Get<Transform>("wHouse/Go_Drawer").gameObject.layer);
             Touch("wHouse/Go_Drawer");
             Assert.True(Get<SpriteRenderer>("wHouse/Go_Drawer").enabled);
 
