@@ -1,11 +1,13 @@
 // Test helper: the project's scenes are engine assets that are not written, so Build puts in, as a scene
 // loads, the objects that its windows look up: Root with Canvas, each window of the scene by name (UI
-// windows on layer 5 with a CanvasGroup under Canvas, scene windows under Root), the children their views
-// find, animations with clips, colliders on what a finger touches, and a "Main Camera".
+// windows on layer 5 with a CanvasGroup under Canvas, scene windows under Root; those opened on demand
+// inactive), the children their views find, animations with clips, colliders on what a finger touches,
+// and a "Main Camera". Also the steps the screen tests share: boot to the Courtyard, find, click, tap.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace FENDEZA.Tests
@@ -21,6 +23,9 @@ namespace FENDEZA.Tests
             [ScenesInfo.House] = new[] { "wHouse", "wMenu", "wAlbum", "wEquipments", "wItems", "wPopup", "wSound", "wStore", "wLoadingMask" },
             [ScenesInfo.Sunset] = new[] { "wBack", "wLoadingMask" },
         };
+
+        /// <summary>The windows opened on demand: built inactive.</summary>
+        static readonly string[] hidden = { "wPlant", "wAlbum", "wEquipments", "wItems", "wMails", "wPopup", "wSound", "wStore" };
 
         /// <summary>What fills each window with the children its view finds; a window not here is left bare.</summary>
         static readonly Dictionary<string, Action<GameObject>> fill = new Dictionary<string, Action<GameObject>>
@@ -52,7 +57,40 @@ namespace FENDEZA.Tests
                 GameObject w = Add(scenery ? root : canvas, name);
                 if (!scenery) w.AddComponent<CanvasGroup>();
                 if (fill.TryGetValue(name, out Action<GameObject> f)) f(w);
+                if (hidden.Contains(name)) w.SetActive(false);
             }
+        }
+
+        // ---- steps of the screen tests
+        public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+        public static bool Open(string win) { return WindowsController.m_openWin.ContainsKey(win); }
+        public static bool In(string scene, string win) { return Scene == scene && Open(win); }
+        public static AudioSource Music { get { return AudioController.I.GetComponents<AudioSource>()[0]; } }
+        public static AudioSource Effect { get { return AudioController.I.GetComponents<AudioSource>()[1]; } }
+
+        /// <summary>A fresh player booted to the Courtyard (Developing mode), with or without its first-open intro.</summary>
+        public static void ToCourtyard(bool firstOpen = false)
+        {
+            Game.Fresh();
+            TImage._abDic.Clear();   // bundles cached by an earlier boot in this process, unloaded by this one
+            wCourtyardView.firstOpen = firstOpen;
+            Game.Boot(Build);
+            Game.RunUntil(() => In(ScenesInfo.Courtyard, "wCourtyard"));
+        }
+
+        /// <summary>Runs until the scene is in with that window open and its loading mask closed.</summary>
+        public static void Arrive(string scene, string win) { Game.RunUntil(() => In(scene, win) && !Open("wLoadingMask"), 1200); }
+
+        /// <summary>The object at that path under Root, active or not.</summary>
+        public static GameObject Find(string path) { return WindowsController.Root.transform.Find(path).gameObject; }
+
+        public static T Get<T>(string path) { return Find(path).GetComponent<T>(); }
+
+        /// <summary>Clicks the button at that path and runs a frame.</summary>
+        public static void Click(string path)
+        {
+            Get<Button>(path).onClick.Invoke();
+            Engine.Frame();
         }
 
         /// <summary>Touches the scene where the object is, as a finger would, and runs the frame that sees it.</summary>
@@ -95,6 +133,7 @@ namespace FENDEZA.Tests
                     Clips(animated[i].Split('_')[1] + "_Action");
             string[] sprites = { "Go_Drawer", "Go_Cupboard", "Go_Book" };
             for (int i = 0; i < sprites.Length; i++) Touchable(w, sprites[i], 10 * (i + 1), 10).AddComponent<SpriteRenderer>();
+            foreach (Transform thing in w.transform) Add(thing.gameObject, "Part");   // a part below each, on its layer
             Touchable(w, "Go_Background", 0, 0, 100).tag = "Background";
         }
 
@@ -155,6 +194,7 @@ namespace FENDEZA.Tests
             Add(w, "Bag/Article/Grid_ArticlePoint");
         }
 
+        /// <summary>The album: rank tabs in a group, a grid of 3 cards a page for each rank, 8 page points, the big picture.</summary>
         static void Album(GameObject w)
         {
             foreach (string b in new[] { "Btn_Exit", "Btn_Share", "Btn_Del", "Button_Left", "Button_Right" }) Add(w, b, typeof(Button));
@@ -163,7 +203,7 @@ namespace FENDEZA.Tests
             foreach (string rank in new[] { "One", "Two", "Three" })
             {
                 Add(w, "Toggle_" + rank + "Star", typeof(Toggle)).GetComponent<Toggle>().group = stars;
-                Grid(Add(w, rank + "StarAlbum/Grid_" + rank + "Star", typeof(ToggleGroup)), 6);
+                Grid(Add(w, rank + "StarAlbum/Grid_" + rank + "Star", typeof(ToggleGroup)), 3);
             }
             Grid(Add(w, "Grid_Point", typeof(ToggleGroup), typeof(GridLayoutGroup)), 8);
             Add(w, "BigPicture", typeof(Image), typeof(Button)).SetActive(false);

@@ -5,32 +5,15 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static FENDEZA.Tests.Scenes;
 
 namespace FENDEZA.Tests
 {
     public class ScreenTests
     {
-        static string Scene { get { return SceneManager.GetActiveScene().name; } }
-        static bool Open(string win) { return WindowsController.m_openWin.ContainsKey(win); }
-        static bool InCourtyard() { return Scene == ScenesInfo.Courtyard && Open("wCourtyard"); }
-        /// <summary>The object at that path under Root, active or not.</summary>
-        static GameObject Find(string path) { return WindowsController.Root.transform.Find(path).gameObject; }
-        static void Click(string path) { Find(path).GetComponent<Button>().onClick.Invoke(); }
-        static AudioSource Music { get { return AudioController.I.GetComponents<AudioSource>()[0]; } }
-        static AudioSource Effect { get { return AudioController.I.GetComponents<AudioSource>()[1]; } }
-
-        /// <summary>A fresh player booted to the Courtyard, with or without its first-open intro.</summary>
-        static void ToCourtyard(bool firstOpen = false)
-        {
-            Game.Fresh();
-            TImage._abDic.Clear();   // bundles cached by an earlier boot in this process
-            wCourtyardView.firstOpen = firstOpen;
-            Game.Boot(Scenes.Build);
-            Game.RunUntil(InCourtyard);
-        }
+        static bool InCourtyard() { return In(ScenesInfo.Courtyard, "wCourtyard"); }
 
         static void ComeBack()
         {
@@ -45,8 +28,6 @@ namespace FENDEZA.Tests
             ToCourtyard(firstOpen: true);
             Assert.Equal(new[] { "wCourtyard", "wMenu", "wCrop", "wLoadingMask" }, WindowsController.m_openWin.Keys);
             Assert.Equal(8, WindowsController.m_notWin.Count);
-            Game.RunUntil(() => WindowsController.m_closeWin.ContainsKey("wLoadingMask"));   // at the end of its animation
-            Assert.False(Find("Canvas/wLoadingMask").activeSelf);
 
             GameObject win = Find("Canvas/wEquipments");
             CanvasGroup group = win.GetComponent<CanvasGroup>();
@@ -65,7 +46,7 @@ namespace FENDEZA.Tests
             WindowsController.ShowWin("wEquipments");
             Assert.Same(view, Presenter<wEquipmentsView>._view);
             Assert.Equal(WindowsState.Show, view.WinState);
-            Assert.Equal(Vector3.zero, win.transform.localPosition);
+            Assert.True(win.transform.localPosition == Vector3.zero && group.alpha == 1);
             WindowsController.CloseWin("wEquipments");
             Assert.Equal(WindowsState.Close, view.WinState);
             Assert.False(win.activeSelf);
@@ -86,7 +67,7 @@ namespace FENDEZA.Tests
             try
             {
                 GameLogic.ComeBack();
-                Game.RunUntil(() => Scene == ScenesInfo.Loading && Open("wLoading"));
+                Game.RunUntil(() => In(ScenesInfo.Loading, "wLoading"));
                 AsyncOperation load = (AsyncOperation)typeof(wLoading).GetField("loadScene", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
                 Game.RunUntil(() => load.progress >= 0.9f);
                 Assert.False(load.allowSceneActivation || load.isDone);
@@ -99,9 +80,9 @@ namespace FENDEZA.Tests
 
             // A scene whose bundle isn't resident: loaded for the change, unloaded once the scene is in.
             ScenesManager.LoadingScene(ScenesInfo.Sunset);
-            Game.RunUntil(() => Scene == ScenesInfo.Loading && Open("wLoading"));
+            Game.RunUntil(() => In(ScenesInfo.Loading, "wLoading"));
             Assert.Contains("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
-            Game.RunUntil(() => Scene == ScenesInfo.Sunset && Open("wBack"));
+            Game.RunUntil(() => In(ScenesInfo.Sunset, "wBack"));
             Assert.DoesNotContain("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
             Assert.Contains("sc_courtyard.ab", ABManager.LoadedAssetBundle.Keys);
         }
@@ -113,9 +94,9 @@ namespace FENDEZA.Tests
             GameObject first = Find("wCourtyard/Go_First");
             wMenuView menu = Presenter<wMenuView>._view;
             Assert.True(first.activeSelf);
-            Assert.False(Find("Canvas/wMenu").GetComponent<CanvasGroup>().interactable);
+            Assert.False(Get<CanvasGroup>("Canvas/wMenu").interactable);
 
-            Scenes.Tap(first);
+            Tap(first);
             Assert.Equal(WindowsState.Busy, Presenter<wCourtyardView>._view.WinState);
             Assert.Equal("FirstLoad", Music.clip.name);
             Game.RunUntil(() => !first.activeSelf);
@@ -123,11 +104,11 @@ namespace FENDEZA.Tests
             Assert.True(GameController.I.isStarted);
             Assert.Equal(WindowsState.Show, menu.WinState);
             Assert.Equal(WindowsState.Show, Presenter<wCropView>._view.WinState);
-            Assert.True(Find("Canvas/wMenu").GetComponent<CanvasGroup>().interactable && Find("Canvas/wCrop").GetComponent<CanvasGroup>().interactable);
+            Assert.True(Get<CanvasGroup>("Canvas/wMenu").interactable && Get<CanvasGroup>("Canvas/wCrop").interactable);
             Assert.True(Music.clip.name == "Music" && Music.isPlaying && Music.loop);
 
             GameObject boat = Find("wCourtyard/Go_Boat");
-            Scenes.Tap(boat);
+            Tap(boat);
             Assert.True(boat.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Boat_Action"));
             Assert.Equal("Boat", Effect.OneShots.Last().name);
         }
@@ -141,9 +122,9 @@ namespace FENDEZA.Tests
             Assert.Equal(2, wPlantView.landIndex);
 
             Func<int, string> name = k => GameData.Data.Seed[GameProfile.Profile.seeds[k].ID].Name;
-            Func<string[]> page = () => Enumerable.Range(1, 3).Select(i => Find("Canvas/wPlant/Grid_Seed/Seed" + i + "/Name").GetComponent<Text>().text).ToArray();
+            Func<string[]> page = () => Enumerable.Range(1, 3).Select(i => Get<Text>("Canvas/wPlant/Grid_Seed/Seed" + i + "/Name").text).ToArray();
             Assert.Equal(new[] { name(0), name(1), name(2) }, page());
-            Assert.Equal(GameData.Data.Seed[GameProfile.Profile.seeds[0].ID].IconID.ToString(), Find("Canvas/wPlant/Grid_Seed/Seed1/Image").GetComponent<Image>().sprite.name);
+            Assert.Equal(GameData.Data.Seed[GameProfile.Profile.seeds[0].ID].IconID.ToString(), Get<Image>("Canvas/wPlant/Grid_Seed/Seed1/Image").sprite.name);
             Click("Canvas/wPlant/Button_Left");
             Assert.Equal(name(0), page()[0]);
             Click("Canvas/wPlant/Button_Right");
@@ -157,7 +138,7 @@ namespace FENDEZA.Tests
             int id = GameProfile.Profile.seeds[4].ID;
             Click("Canvas/wPlant/Grid_Seed/Seed2/Button_Plant");
             Assert.Equal(98, GameProfile.Profile.seed[id.ToString()].Count);
-            Assert.Equal("98", Find("Canvas/wPlant/Grid_Seed/Seed2/Num").GetComponent<Text>().text);
+            Assert.Equal("98", Get<Text>("Canvas/wPlant/Grid_Seed/Seed2/Num").text);
             Assert.True(WindowsController.m_closeWin.ContainsKey("wPlant"));
 
             Assert.True(GameProfile.LoadProfile(TPath.Sys_persistentDataPath + "Save/GameProfile"));   // as saved
@@ -183,7 +164,7 @@ namespace FENDEZA.Tests
             Func<GameObject> plot = () => Find("wCourtyard/Go_CropLand").transform.GetChild(0).gameObject;
             GameObject land = plot();
             Assert.Equal("2", land.transform.Find("Image").GetComponent<SpriteRenderer>().sprite.name);   // growing: two minutes
-            Scenes.Tap(land);
+            Tap(land);
             Plant.HarvestCrop(1);
             Assert.Equal(3, crop.times);
 
@@ -192,17 +173,17 @@ namespace FENDEZA.Tests
             land = plot();
             GameObject mature = land.transform.Find("Mature").gameObject;
             Assert.True(mature.activeSelf && land.GetComponent<BoxCollider>().enabled);
-            Scenes.Tap(land);
+            Tap(land);
             Assert.True(mature.transform.GetChild(0).GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Crop1_Action"));
-            Scenes.Tap(land);
+            Tap(land);
             Assert.True(crop.times == 1 && GameProfile.Profile.Currency == 0);
-            Scenes.Tap(land);
+            Tap(land);
 
             int coins = GameData.Data.Seed[id].OutPut;
             Assert.True(coins > 0);
             Assert.Equal(coins, GameProfile.Profile.Currency);
             Assert.False(GameProfile.Profile.crop.ContainsKey("1"));
-            Assert.Equal(coins.ToString(), Find("Canvas/wMenu/Go_Seed/Num").GetComponent<Text>().text);
+            Assert.Equal(coins.ToString(), Get<Text>("Canvas/wMenu/Go_Seed/Num").text);
             Game.RunUntil(() => !mature.activeSelf);   // when the last harvest's animation ends
             Assert.False(land.GetComponent<BoxCollider>().enabled || land.transform.Find("Image").gameObject.activeSelf);
             Assert.True(Find("Canvas/wCrop/CropNotice/Notice1/Btn_PlantNotice").activeSelf);
@@ -218,7 +199,7 @@ namespace FENDEZA.Tests
             Click("Canvas/wMenu/Btn_Three");
             Assert.Equal(-200, three.localPosition.y);
             Assert.Equal(200, Find("Canvas/wMenu/Btn_Three").transform.localPosition.y);
-            Scenes.Tap(Find("wCourtyard/Go_Background"));
+            Tap(Find("wCourtyard/Go_Background"));
             Assert.Equal(0, three.localPosition.y);
 
             foreach (var (button, win) in new[] { ("Btn_Equipments", "wEquipments"), ("Btn_Store", "wStore"),
@@ -232,8 +213,8 @@ namespace FENDEZA.Tests
             Click("Canvas/wMenu/Btn_House");
             Assert.Equal("ButtonClick", Effect.OneShots.Last().name);
             Assert.Equal(ScenesInfo.Courtyard, Scene);   // the scene changes once the click's sound ends
-            Game.RunUntil(() => Scene == ScenesInfo.House && Open("wHouse"));
-            Assert.Equal("30", Find("Canvas/wMenu/Go_Seed/Num").GetComponent<Text>().text);
+            Game.RunUntil(() => In(ScenesInfo.House, "wHouse"));
+            Assert.Equal("30", Get<Text>("Canvas/wMenu/Go_Seed/Num").text);
             Assert.False(Find("Canvas/wMenu/Btn_House").activeSelf);
 
             Click("Canvas/wMenu/Btn_Courtyard");

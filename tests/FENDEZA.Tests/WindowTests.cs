@@ -4,54 +4,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static FENDEZA.Tests.Scenes;
 
 namespace FENDEZA.Tests
 {
     public class WindowTests
     {
-        static Dictionary<string, Windows_Base> Open { get { return WindowsController.m_openWin; } }
-
-        /// <summary>A fresh player booted into the Courtyard, its first-open intro played by touching it,
-        /// the loading mask gone.</summary>
-        static void Courtyard()
-        {
-            Game.Fresh();
-            TImage._abDic.Clear(); // bundles cached by an earlier test's boot, unloaded by this one's
-            Game.Boot(Scenes2.Put);
-            Arrive("Courtyard", "wCourtyard");
-            if (wCourtyardView.firstOpen)
-            {
-                Touch("wCourtyard/Go_First");
-                Game.RunUntil(() => !wCourtyardView.firstOpen && Get<CanvasGroup>("Canvas/wMenu").interactable);
-            }
-        }
-
-        /// <summary>Runs until the scene is in with its window open and its loading mask closed.</summary>
-        static void Arrive(string scene, string window)
-        {
-            Game.RunUntil(() => SceneManager.GetActiveScene().name == scene && Open.ContainsKey(window)
-                && !Open.ContainsKey("wLoadingMask"), 1200);
-        }
-
-        /// <summary>An object of the scene's Root by path, inactive ones too.</summary>
-        static T Get<T>(string path) { return WindowsController.Root.transform.Find(path).GetComponent<T>(); }
-
-        static void Click(string path)
-        {
-            Get<Button>(path).onClick.Invoke();
-            Engine.Frame();
-        }
-
-        /// <summary>Presses the mouse over the object, as a finger does, for one frame.</summary>
-        static void Touch(string path)
-        {
-            Input.Press(WindowsController.Root.transform.Find(path).position);
-            Engine.Frame();
-        }
-
         static void MenuItem(string button)
         {
             Click("Canvas/wMenu/Btn_Three");
@@ -61,21 +21,20 @@ namespace FENDEZA.Tests
         [Fact]
         public void SoundSlidersSetTheVolumesAndExitSavesTheConfig()
         {
-            Courtyard();
+            ToCourtyard();
             MenuItem("Btn_Setting");
-            Assert.True(Open.ContainsKey("wSound"));
+            Assert.True(Open("wSound"));
             Slider sound = Get<Slider>("Canvas/wSound/Slider_Sound"), music = Get<Slider>("Canvas/wSound/Slider_Music");
             Assert.Equal(0.5f, sound.value);
             Assert.Equal(0.5f, music.value);
 
             sound.value = 0.8f;
             music.value = 0.3f;
-            AudioSource[] sources = AudioController.I.GetComponents<AudioSource>();
-            Assert.Equal(0.3f * 0.2f, sources[0].volume, 4);
-            Assert.Equal(0.8f, sources[1].volume, 4);
+            Assert.Equal(0.3f * 0.2f, Music.volume, 4);
+            Assert.Equal(0.8f, Effect.volume, 4);
 
             Click("Canvas/wSound/Btn_Mask");
-            Assert.False(Open.ContainsKey("wSound"));
+            Assert.False(Open("wSound"));
             GameProfile.Config = null;
             GameProfile.LoadConfig();
             Assert.Equal(0.8, GameProfile.Config.soundVolume, 4);
@@ -85,9 +44,9 @@ namespace FENDEZA.Tests
         [Fact]
         public void BagShowsTheSeedsOnTheTreasureTabAndOpensOnItAgain()
         {
-            Courtyard();
+            ToCourtyard();
             MenuItem("Btn_Items");
-            Transform bag = WindowsController.Root.transform.Find("Canvas/wItems/Bag");
+            Transform bag = Get<Transform>("Canvas/wItems/Bag");
             Assert.True(bag.Find("Treasure").gameObject.activeSelf);
             Assert.False(bag.Find("Article").gameObject.activeSelf);
             Transform slots = bag.Find("Treasure/Grid_Treasure");
@@ -102,7 +61,7 @@ namespace FENDEZA.Tests
             Assert.False(bag.Find("Treasure").gameObject.activeSelf);
 
             Click("Canvas/wItems/Btn_Exit");
-            Assert.False(Open.ContainsKey("wItems"));
+            Assert.False(Open("wItems"));
             MenuItem("Btn_Items");
             Assert.True(bag.Find("Toggle_Treasure").GetComponent<Toggle>().isOn);
             Assert.True(bag.Find("Treasure").gameObject.activeSelf);
@@ -111,10 +70,10 @@ namespace FENDEZA.Tests
         [Fact]
         public void StoreSelectsOneItemAndClearsItOnExit()
         {
-            Courtyard();
+            ToCourtyard();
             Click("Canvas/wMenu/Btn_Store");
-            Assert.True(Open.ContainsKey("wStore"));
-            Transform grid = WindowsController.Root.transform.Find("Canvas/wStore/Store/Grid_Store");
+            Assert.True(Open("wStore"));
+            Transform grid = Get<Transform>("Canvas/wStore/Store/Grid_Store");
             Toggle a = grid.GetChild(0).GetComponent<Toggle>(), b = grid.GetChild(1).GetComponent<Toggle>();
             a.isOn = true;
             b.isOn = true;
@@ -122,17 +81,17 @@ namespace FENDEZA.Tests
 
             Click("Canvas/wStore/Btn_Exit");
             Assert.False(b.isOn);
-            Assert.False(Open.ContainsKey("wStore"));
+            Assert.False(Open("wStore"));
             Assert.Equal(0f, Get<CanvasGroup>("Canvas/wStore").alpha);
         }
 
         [Fact]
         public void AlbumPagesRanksShowsTheBigPictureAndAThreeStarCardLoadsItsScene()
         {
-            Courtyard();
+            ToCourtyard();
             wAlbumView.rank = 1;
             MenuItem("Btn_Album");
-            Transform album = WindowsController.Root.transform.Find("Canvas/wAlbum");
+            Transform album = Get<Transform>("Canvas/wAlbum");
             Transform cards = album.Find("OneStarAlbum/Grid_OneStar"), points = album.Find("Grid_Point");
             List<XCard> ones = GameProfile.Profile.cards.Select(id => GameData.Data.Card[id]).Where(c => c.Rank == 1).ToList();
             Assert.Equal(4, ones.Count);
@@ -164,57 +123,47 @@ namespace FENDEZA.Tests
         [Fact]
         public void HouseTouchesPlayAndToggleAndADoubleTapSwitchesTheLayer()
         {
-            Courtyard();
+            ToCourtyard();
             Click("Canvas/wMenu/Btn_House");
             Arrive("House", "wHouse");
-            Assert.False(Get<Transform>("Canvas/wMenu/Btn_House").gameObject.activeSelf);
 
-            Touch("wHouse/Go_Photo");
+            Tap(Find("wHouse/Go_Photo"));
             Assert.True(Get<Animator>("wHouse/Go_Photo").GetCurrentAnimatorStateInfo(0).IsName("Photo_Action"));
-            Touch("wHouse/Go_Drawer");
+            Tap(Find("wHouse/Go_Drawer"));
             Assert.False(Get<SpriteRenderer>("wHouse/Go_Drawer").enabled);
             Engine.RunSeconds(0.5f);
-            Assert.Equal(9, Get<Transform>("wHouse/Go_Drawer").gameObject.layer);
-            Touch("wHouse/Go_Drawer");
+            Assert.Equal(9, Find("wHouse/Go_Drawer").layer);
+            Tap(Find("wHouse/Go_Drawer"));
             Assert.True(Get<SpriteRenderer>("wHouse/Go_Drawer").enabled);
 
             Engine.RunSeconds(0.5f);
-            Touch("wHouse/Go_Book");
-            Touch("wHouse/Go_Book");
-            Assert.Equal(10, Get<Transform>("wHouse/Go_Book").gameObject.layer);
-            Assert.Equal(10, Get<Transform>("wHouse/Go_Book/Part").gameObject.layer);
-            Assert.Equal(9, Get<Transform>("wHouse/Go_Photo").gameObject.layer);
-            Touch("wHouse/Go_Book");
-            Assert.Equal(9, Get<Transform>("wHouse/Go_Book/Part").gameObject.layer);
+            Tap(Find("wHouse/Go_Book"));
+            Tap(Find("wHouse/Go_Book"));
+            Assert.Equal(10, Find("wHouse/Go_Book").layer);
+            Assert.Equal(10, Find("wHouse/Go_Book/Part").layer);
+            Assert.Equal(9, Find("wHouse/Go_Photo").layer);
+            Tap(Find("wHouse/Go_Book"));
+            Assert.Equal(9, Find("wHouse/Go_Book/Part").layer);
         }
 
         [Fact]
         public void SunsetBackButtonReturnsToTheCourtyardWithTheAlbumOpen()
         {
-            Courtyard();
+            ToCourtyard();
             ScenesManager.LoadingScene("Sunset");
             Arrive("Sunset", "wBack");
 
             Click("Canvas/wBack/Btn_Back");
             Assert.True(Get<Animator>("Canvas/wBack/Ani_BackLogo").GetCurrentAnimatorStateInfo(0).IsName("BackLogo_Action"));
             Arrive("Courtyard", "wAlbum");
-            Assert.True(Open.ContainsKey("wMenu"));
+            Assert.True(Open("wMenu"));
             Assert.DoesNotContain("wAlbum", CourtyardInfo.DefauleWin);
         }
 
         [Fact]
-        public void EquipmentsMailsAndPopupOpenAndClose()
+        public void MailsAndPopupOpenOnTopAndClose()   // equipments: ScreenTests' window test and menu test
         {
-            Courtyard();
-            Click("Canvas/wMenu/Btn_Equipments");
-            Assert.True(Open.ContainsKey("wEquipments"));
-            Assert.True(Get<Transform>("Canvas/wEquipments").gameObject.activeSelf);
-            Click("Canvas/wEquipments/Btn_Mask");
-            Assert.True(WindowsController.m_closeWin.ContainsKey("wEquipments"));
-            Assert.Equal(-10000, Get<Transform>("Canvas/wEquipments").localPosition.y);
-            Click("Canvas/wMenu/Btn_Equipments");
-            Assert.Equal(1f, Get<CanvasGroup>("Canvas/wEquipments").alpha);
-
+            ToCourtyard();
             foreach (string w in new[] { "wMails", "wPopup" })
             {
                 WindowsController.ShowWin(w);
@@ -223,20 +172,19 @@ namespace FENDEZA.Tests
                 Assert.Equal(t.parent.childCount - 1, t.GetSiblingIndex());
                 WindowsController.CloseWin(w);
                 Assert.False(t.gameObject.activeSelf);
-                Assert.False(Open.ContainsKey(w));
+                Assert.False(Open(w));
             }
         }
 
         [Fact]
         public void LoadingMaskClosesItselfAfterItsAnimation()
         {
-            Game.Fresh();
-            Game.Boot(Scenes2.Put);
-            Game.RunUntil(() => Open.ContainsKey("wLoadingMask"), 1200);
+            ToCourtyard();
+            Assert.True(Open("wLoadingMask"));
             Transform mask = Get<Transform>("Canvas/wLoadingMask");
             Assert.Equal(mask.parent.childCount - 1, mask.GetSiblingIndex());
             float start = Time.time;
-            Game.RunUntil(() => !Open.ContainsKey("wLoadingMask"));
+            Game.RunUntil(() => !Open("wLoadingMask"));
             Assert.True(Time.time - start >= 0.5f - 0.02f);
             Assert.False(mask.gameObject.activeSelf);
             Assert.True(WindowsController.m_closeWin.ContainsKey("wLoadingMask"));
