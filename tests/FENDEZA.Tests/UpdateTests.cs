@@ -58,7 +58,7 @@ namespace FENDEZA.Tests
         public void Dispose() { if (server != null) Stop(); }
 
         /// <summary>Boots the game and runs it until Courtyard, its main scene, loads. The Update and Loading
-        /// scenes hold Root/Canvas and their window, as wUpdateView and wLoadingView find them.</summary>
+        /// scenes hold Root/Canvas and their window, where WindowsController finds them.</summary>
         void RunToMainScene(AppMode mode = AppMode.Developing)
         {
             Game.Fresh(mode);
