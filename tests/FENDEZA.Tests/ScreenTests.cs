@@ -23,7 +23,7 @@ namespace FENDEZA.Tests
         }
 
         [Fact]
-        public void Windows_go_from_not_yet_open_to_open_and_closed_and_a_busy_view_stays()
+        public void WindowsGoFromNotYetOpenToOpenAndClosedAndABusyViewStays()
         {
             ToCourtyard(firstOpen: true);
             Assert.Equal(new[] { "wCourtyard", "wMenu", "wCrop", "wLoadingMask" }, WindowsController.m_openWin.Keys);
@@ -58,7 +58,7 @@ namespace FENDEZA.Tests
         }
 
         [Fact]
-        public void Coming_back_goes_through_Loading_which_lets_the_scene_in_at_0_9()
+        public void ComingBackGoesThroughLoadingWhichLetsTheSceneInAtNinetyPercent()
         {
             ToCourtyard();
             Assert.Contains("sc_courtyard.ab", ABManager.LoadedAssetBundle.Keys);   // resident: kept after the load
@@ -88,7 +88,7 @@ namespace FENDEZA.Tests
         }
 
         [Fact]
-        public void First_open_intro_then_touching_the_boat()
+        public void FirstOpenIntroThenTouchingTheBoat()
         {
             ToCourtyard(firstOpen: true);
             GameObject first = Find("wCourtyard/Go_First");
@@ -114,7 +114,7 @@ namespace FENDEZA.Tests
         }
 
         [Fact]
-        public void A_plot_notice_opens_the_seeds_by_pages_of_three_and_plants_one()
+        public void APlotNoticeOpensTheSeedsByPagesOfThreeAndPlantsOne()
         {
             ToCourtyard();
             Click("Canvas/wCrop/CropNotice/Notice2/Btn_PlantNotice");
@@ -154,7 +154,7 @@ namespace FENDEZA.Tests
         }
 
         [Fact]
-        public void A_crop_gives_three_harvests_after_three_minutes_and_its_coins_on_the_last()
+        public void ACropGivesThreeHarvestsAfterThreeMinutesAndItsCoinsOnTheLast()
         {
             ToCourtyard();
             int id = GameProfile.Profile.seeds[0].ID;
@@ -190,7 +190,7 @@ namespace FENDEZA.Tests
         }
 
         [Fact]
-        public void The_menu_opens_its_windows_and_sub_menu_and_changes_scene_after_the_click()
+        public void TheMenuOpensItsWindowsAndSubMenuAndChangesSceneAfterTheClick()
         {
             ToCourtyard();
             Assert.False(Find("Canvas/wMenu/Btn_Courtyard").activeSelf);
