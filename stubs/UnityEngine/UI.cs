@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI (UnityEngine.UI) and UnityEvents: buttons, toggles in groups, sliders, text and
-// images, raising their events as Unity does.
+// images, raising their events as Unity does; and the EventSystems type that the game names.
 using System;
 using System.Collections.Generic;
 using System.Linq;
