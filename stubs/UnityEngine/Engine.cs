@@ -149,7 +149,6 @@ namespace UnityEngine
 
         internal static void LoadScene(string name)
         {
-            sceneLoads.RemoveAll(op => op.sceneName == name && op.isDone);
             foreach (GameObject go in objects.Where(g => g.transform.parent_ == null && g.scene != DontDestroyScene).ToArray())
                 DestroyNow(go);
             ActiveScene = name;
