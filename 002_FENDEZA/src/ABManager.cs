@@ -18,6 +18,7 @@ namespace FENDEZA
 				ab.Value.Unload (true);
 			}
 			LoadedAssetBundle.Clear ();
+			TImage._abDic.Clear ();
 
 			ResidentAssetBundle.Add ("sc_" + "House".ToLower() + ".ab");
 			ResidentAssetBundle.Add ("sc_" + "Courtyard".ToLower () + ".ab");

@@ -58,7 +58,7 @@ namespace FENDEZA
 			floatArrayConfig = new float[jd.Count];
 			for (int i = 0; i < jd.Count; i++)
 			{
-				floatArrayConfig[i] = (float)(long)jd[i];
+				floatArrayConfig[i] = (float)(double)jd[i];
 			}
 		}
 		public void LoadData(ref string[] stringArrayConfig, string key)
@@ -106,7 +106,7 @@ namespace FENDEZA
 			List<string> keys = new List<string>(jd.Keys);
 			for (int i = 0; i < jd.Count; i++)
 			{
-				floatDicConfig.Add(keys[i], (float)(long)jd[keys[i]]);
+				floatDicConfig.Add(keys[i], (float)(double)jd[keys[i]]);
 			}
 		}
 		public void LoadData(ref Dictionary<string, Crop> PlantState, string key)

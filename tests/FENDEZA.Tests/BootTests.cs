@@ -1,5 +1,6 @@
 // The boot in Developing mode (save files, tables, bundles, the Update scene), the save's backups,
 // the data tables, the asset bundles and the restart.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -110,6 +111,8 @@ namespace FENDEZA.Tests
             AudioController audio = AudioController.I;
             GameProfile.Profile.Currency = 5;
             GameProfile.SaveProfile();
+            Func<Sprite> sprite = () => { SpriteRenderer r = new GameObject().AddComponent<SpriteRenderer>(); TImage.SetSprite(r, "1", "a_crop.ab"); return r.sprite; };
+            Assert.NotNull(sprite());
 
             first.RestartGame();
             Game.RunUntil(() => GameController.I != null && SceneManager.GetActiveScene().name == "Update");
@@ -117,6 +120,7 @@ namespace FENDEZA.Tests
             Assert.True(first == null && audio == null);
             Assert.True(AudioController.I != null);
             Assert.Equal(5, GameProfile.Profile.Currency);
+            Assert.NotNull(sprite());   // from the bundles of the new boot
         }
     }
 }

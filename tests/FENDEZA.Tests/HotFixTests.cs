@@ -57,5 +57,19 @@ namespace FENDEZA.Tests
             Assert.Contains(typeof(Action<float>), GameController.I.Appdomain.DelegateManager.Registered);
             Assert.IsType<CoroutineAdapter>(GameController.I.Appdomain.CrossBindingAdaptors[typeof(System.Collections.IEnumerator)]);
         }
+
+        [Fact]
+        public void TheHotFixDllInTheSaveFolderIsTheOneLoaded()
+        {
+            Game.Fresh(AppMode.Android);
+            Directory.CreateDirectory(Path.Combine(Game.Data, "Dll"));
+            File.WriteAllText(Path.Combine(Game.Data, "Dll", "HotFix_Project.dll"), "not an assembly");   // where a hot update copies it
+            TextWriter console = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try { Game.Boot(); Game.RunUntil(() => log.ToString().Contains("BadImageFormatException")); }   // its load failed
+            finally { Console.SetError(console); }
+            Assert.Null(GameController.I.Assembly);
+        }
     }
 }

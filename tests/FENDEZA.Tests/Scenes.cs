@@ -72,7 +72,6 @@ namespace FENDEZA.Tests
         public static void ToCourtyard(bool firstOpen = false)
         {
             Game.Fresh();
-            TImage._abDic.Clear();   // bundles cached by an earlier boot in this process, unloaded by this one
             wCourtyardView.firstOpen = firstOpen;
             Game.Boot(Build);
             Game.RunUntil(() => In(ScenesInfo.Courtyard, "wCourtyard"));

@@ -160,7 +160,10 @@ namespace FENDEZA.Tests
             int id = GameProfile.Profile.seeds[0].ID;
             Crop crop = new Crop(id, DateTime.Now.AddMinutes(-2.5));
             GameProfile.Profile.crop.Add("1", crop);
+            GameProfile.Profile.crop.Add("3", new Crop(id, DateTime.Now.AddMinutes(-3)));
             ComeBack();
+            Assert.True(Find("wCourtyard/Go_CropLand").transform.GetChild(2).Find("Mature").gameObject.activeSelf);   // every plot, not only 1
+            Assert.False(Find("Canvas/wCrop/CropNotice/Notice3/Btn_PlantNotice").activeSelf);
             Func<GameObject> plot = () => Find("wCourtyard/Go_CropLand").transform.GetChild(0).gameObject;
             GameObject land = plot();
             Assert.Equal("2", land.transform.Find("Image").GetComponent<SpriteRenderer>().sprite.name);   // growing: two minutes

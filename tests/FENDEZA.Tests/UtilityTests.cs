@@ -129,8 +129,8 @@ namespace FENDEZA.Tests
         {
             var when = new DateTime(2026, 5, 1, 8, 0, 0);
             string crop = JsonMapper.ToJson(new Crop(10050001, when));
-            var json = new TJson(JsonMapper.ToObject("{\"d\":1.5,\"i\":3,\"s\":\"x\",\"b\":true,\"ia\":[1,2],\"fa\":[4,5],"
-                + "\"sa\":[\"p\"],\"sd\":{\"k\":\"v\"},\"id\":{\"k\":2},\"fd\":{\"k\":6},\"crops\":{\"plot1\":" + crop + "}}"));
+            var json = new TJson(JsonMapper.ToObject("{\"d\":1.5,\"i\":3,\"s\":\"x\",\"b\":true,\"ia\":[1,2],\"fa\":[0.5,1.25],"
+                + "\"sa\":[\"p\"],\"sd\":{\"k\":\"v\"},\"id\":{\"k\":2},\"fd\":{\"k\":6.5},\"crops\":{\"plot1\":" + crop + "}}"));
             double d = 0; int i = 0; string s = null; bool b = false;
             int[] ia = null; float[] fa = null; string[] sa = null;
             var sd = new Dictionary<string, string> { { "old", "" } };
@@ -142,11 +142,11 @@ namespace FENDEZA.Tests
             json.LoadData(ref sd, "sd"); json.LoadData(ref id, "id"); json.LoadData(ref fd, "fd"); json.LoadData(ref crops, "crops");
             Assert.Equal((1.5, 3, "x", true), (d, i, s, b));
             Assert.Equal(new[] { 1, 2 }, ia);
-            Assert.Equal(new[] { 4f, 5f }, fa);
+            Assert.Equal(new[] { 0.5f, 1.25f }, fa);
             Assert.Equal(new[] { "p" }, sa);
             Assert.Equal(new Dictionary<string, string> { { "k", "v" } }, sd);
             Assert.Equal(new Dictionary<string, int> { { "k", 2 } }, id);
-            Assert.Equal(new Dictionary<string, float> { { "k", 6f } }, fd);
+            Assert.Equal(new Dictionary<string, float> { { "k", 6.5f } }, fd);
             Assert.Equal("plot1", Assert.Single(crops).Key);
             Assert.Equal((10050001, when, 3), (crops["plot1"].seedID, crops["plot1"].plantTime, crops["plot1"].times));
 

@@ -61,9 +61,7 @@ namespace FENDEZA
             floatArrayConfig = new float[array.Count];
             for (int i = 0; i < array.Count; ++i)
             {
-                // Each element goes through a long cast before it widens to float, so the values
-                // in this JSON array have to be stored as whole numbers.
-                floatArrayConfig[i] = (long)array[i];
+                floatArrayConfig[i] = (float)(double)array[i];
             }
         }
         public void LoadData(ref string[] stringArrayConfig, string key)
@@ -111,9 +109,7 @@ namespace FENDEZA
             List<string> keys = new List<string>(dic.Keys);
             for (int i = 0; i < dic.Count; ++i)
             {
-                // As in the float array, each value is read as long first, so it has to be a whole
-                // number in the JSON.
-                floatDicConfig.Add(keys[i], (float)(long)dic[keys[i]]);
+                floatDicConfig.Add(keys[i], (float)(double)dic[keys[i]]);
             }
         }
 

@@ -20,7 +20,8 @@ namespace FENDEZA
 
         public override void OnRefresh()
         {
-            Plant.SetCrop(1);
+            for (int i = 1; i <= _view._view.transform.Find("CropNotice").childCount; i++)
+                Plant.SetCrop(i);
         }
 
         public override void OnShow()
