@@ -69,8 +69,8 @@ namespace FENDEZA
 		{
 			Appdomain = new ILRuntime.Runtime.Enviorment.AppDomain();
 
-			string url = "Dll/" + dllName;
-			WWW dll = new WWW(TPath.GetWWWPath(url + ".dll"));
+			string path = "Dll/" + dllName;
+			WWW dll = new WWW(TPath.GetWWWPath(path + ".dll"));
 			while (!dll.isDone)
 				yield return null;
 			if (!string.IsNullOrEmpty(dll.error))
@@ -78,7 +78,7 @@ namespace FENDEZA
 			byte[] dllBytes = dll.bytes;
 			dll.Dispose();
 
-			dll = new WWW(TPath.GetWWWPath(url + ".pdb"));
+			dll = new WWW(TPath.GetWWWPath(path + ".pdb"));
 			while (!dll.isDone)
 				yield return null;
 			if (!string.IsNullOrEmpty(dll.error))
@@ -98,8 +98,8 @@ namespace FENDEZA
 
 		IEnumerator LoadAssembly(string dllName)
 		{
-			string url = "Dll/" + dllName;
-			WWW dll = new WWW(TPath.GetWWWPath(url + ".dll"));
+			string path = "Dll/" + dllName;
+			WWW dll = new WWW(TPath.GetWWWPath(path + ".dll"));
 			while (!dll.isDone)
 				yield return null;
 			if (!string.IsNullOrEmpty(dll.error))

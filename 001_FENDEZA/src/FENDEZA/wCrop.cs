@@ -20,7 +20,8 @@ namespace FENDEZA
 
         public override void OnRefresh()
         {
-            for (int i = 1; i <= _view._view.transform.Find("CropNotice").childCount; i++)
+            int plots = _view._view.transform.Find("CropNotice").childCount;
+            for (int i = 1; i <= plots; i++)
                 Plant.SetCrop(i);
         }
 
