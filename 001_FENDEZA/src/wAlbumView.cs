@@ -308,6 +308,8 @@ public class wAlbumView : View
         yield return new WaitForSeconds(time);
         TImage.ResetSprite(BigPicture.GetComponent<Image>());
         BigPicture.SetActive(false);
+        Grid_OneStar.GetComponent<ToggleGroup>().SetAllTogglesOff();
+        Grid_TwoStar.GetComponent<ToggleGroup>().SetAllTogglesOff();
         WinState = WindowsState.Show;
     }
 

@@ -92,10 +92,10 @@ namespace FENDEZA
 
 				AssetBundle assetBundle = AssetBundle.LoadFromFile (incompletePath);
 
-				if (onLoadCompleted != null)
-					onLoadCompleted ();
 				LoadedAssetBundle.Add (abName, assetBundle);
 			}
+			if (onLoadCompleted != null)
+				onLoadCompleted ();
 		}
 
 		public static void UnLoadAB(string abName,bool isDestory = false)

@@ -80,7 +80,7 @@ namespace FENDEZA
 				yield return www;
 				clip = www.GetAudioClip(false, true);
 				www.Dispose();
-				loadedClip.Add(audio, clip);
+				loadedClip[audio] = clip;
 			}
 
 			music.clip = clip;
@@ -120,7 +120,7 @@ namespace FENDEZA
 				yield return www;
 				clip = www.GetAudioClip(false, true, AudioType.MPEG);
 				www.Dispose();
-				loadedClip.Add(audio,clip);
+				loadedClip[audio] = clip;
 			}
 
 			effect.PlayOneShot(clip);

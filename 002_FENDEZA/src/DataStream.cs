@@ -61,7 +61,7 @@ namespace FENDEZA
         {
             string field = GetField();
             if (string.IsNullOrEmpty(field)) return float.MinValue;
-            return System.Convert.ToSingle(field);
+            return System.Convert.ToSingle(field, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public string GetString()
@@ -103,7 +103,7 @@ namespace FENDEZA
         {
             List<float> rs = new List<float>();
             string[] split = v.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < split.Length; i++) rs.Add(System.Convert.ToSingle(split[i]));
+            for (int i = 0; i < split.Length; i++) rs.Add(System.Convert.ToSingle(split[i], System.Globalization.CultureInfo.InvariantCulture));
             return rs;
         }
 

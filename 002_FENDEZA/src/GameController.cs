@@ -74,7 +74,11 @@ namespace FENDEZA
 			while (!dll.isDone)
 				yield return null;
 			if (!string.IsNullOrEmpty(dll.error))
+			{
 				Debuger.LogError(dll.error);
+				dll.Dispose();
+				yield break;
+			}
 			byte[] dllBytes = dll.bytes;
 			dll.Dispose();
 
@@ -82,8 +86,13 @@ namespace FENDEZA
 			while (!dll.isDone)
 				yield return null;
 			if (!string.IsNullOrEmpty(dll.error))
+			{
 				Debuger.LogError(dll.error);
+				dll.Dispose();
+				yield break;
+			}
 			byte[] pdbBytes = dll.bytes;
+			dll.Dispose();
 
 			using (MemoryStream fs = new MemoryStream(dllBytes))
 			{
@@ -103,7 +112,11 @@ namespace FENDEZA
 			while (!dll.isDone)
 				yield return null;
 			if (!string.IsNullOrEmpty(dll.error))
+			{
 				Debuger.LogError(dll.error);
+				dll.Dispose();
+				yield break;
+			}
 			byte[] dllBytes = dll.bytes;
 			dll.Dispose();
 

@@ -11,6 +11,11 @@ namespace FENDEZA
             UnityEngine.U2D.SpriteAtlasManager.atlasRequested += OnAtlasRequested;
         }
 
+        void OnDestroy()
+        {
+            UnityEngine.U2D.SpriteAtlasManager.atlasRequested -= OnAtlasRequested;
+        }
+
         private void OnAtlasRequested(string tag, Action<SpriteAtlas> action)
         {
            

@@ -14,7 +14,7 @@ namespace FENDEZA
 			evt.animEnd = action;
 			AnimationEvent eve = new AnimationEvent();
 			eve.time = time;
-			eve.functionName = "AnimEnd";
+			eve.functionName = functionName;
 			ani.clip.AddEvent(eve);
 		}
 		//给动画添加事件
@@ -25,7 +25,7 @@ namespace FENDEZA
 			evt.animEnd = action;
 			AnimationEvent eve = new AnimationEvent();
 			eve.time = time;
-			eve.functionName = "AnimEnd";
+			eve.functionName = functionName;
 			clip.AddEvent(eve);
 		}
 

@@ -34,7 +34,7 @@ namespace FENDEZA
 				ab = _abDic [abName];
 
 			sprite = ab.LoadAsset<Sprite>(imageName);
-			SetSprite (image, sprite);
+			SetSprite (image, sprite, alpha);
 		}
 
 

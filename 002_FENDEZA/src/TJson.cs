@@ -12,14 +12,14 @@ namespace FENDEZA
 			Json = json;
 			JsonKeys = json.Keys;
 		}
-		private static ICollection<string> JsonKeys;
-		private static JsonData Json;
+		private ICollection<string> JsonKeys;
+		private JsonData Json;
 
 		public void LoadData(ref double floatConfig, string key)
 		{
 			if (!JsonKeys.Contains(key))
 				return;
-			floatConfig = (double)Json[key];
+			floatConfig = Json[key].IsDouble ? (double)Json[key] : (long)Json[key];
 		}
 		public void LoadData(ref int intConfig, string key)
 		{
@@ -58,7 +58,7 @@ namespace FENDEZA
 			floatArrayConfig = new float[jd.Count];
 			for (int i = 0; i < jd.Count; i++)
 			{
-				floatArrayConfig[i] = (float)(double)jd[i];
+				floatArrayConfig[i] = (float)(jd[i].IsDouble ? (double)jd[i] : (long)jd[i]);
 			}
 		}
 		public void LoadData(ref string[] stringArrayConfig, string key)
@@ -106,7 +106,7 @@ namespace FENDEZA
 			List<string> keys = new List<string>(jd.Keys);
 			for (int i = 0; i < jd.Count; i++)
 			{
-				floatDicConfig.Add(keys[i], (float)(double)jd[keys[i]]);
+				floatDicConfig.Add(keys[i], (float)(jd[keys[i]].IsDouble ? (double)jd[keys[i]] : (long)jd[keys[i]]));
 			}
 		}
 		public void LoadData(ref Dictionary<string, Crop> PlantState, string key)

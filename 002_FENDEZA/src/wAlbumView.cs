@@ -355,6 +355,8 @@ namespace FENDEZA
             yield return new WaitForSeconds(t);
             TImage.ResetSprite(BigPicture.GetComponent<Image>());
             BigPicture.SetActive(false);
+            Grid_OneStar.GetComponent<ToggleGroup>().SetAllTogglesOff();
+            Grid_TwoStar.GetComponent<ToggleGroup>().SetAllTogglesOff();
             WinState = WindowsState.Show;
         }
 

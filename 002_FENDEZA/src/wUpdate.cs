@@ -109,8 +109,9 @@ namespace FENDEZA
                 www.Dispose();
                 yield break;
             }
-            localVersion = Convert.ToDouble(www.text);
+            localVersion = Convert.ToDouble(www.text, System.Globalization.CultureInfo.InvariantCulture);
             Debug.Log(localVersion);
+            www.Dispose();
             www = new WWW(SERVER_VERSION_URL);
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
@@ -120,7 +121,7 @@ namespace FENDEZA
                 www.Dispose();
                 yield break;
             }
-            serverVersion = Convert.ToDouble(www.text);
+            serverVersion = Convert.ToDouble(www.text, System.Globalization.CultureInfo.InvariantCulture);
             www.Dispose();
             Debug.Log(serverVersion);
             isOver = serverVersion == localVersion;
@@ -189,6 +190,8 @@ namespace FENDEZA
                     yield break;
                 }
 
+                if (www != null)
+                    www.Dispose();
                 www = new WWW(downloadFilePath + saveFileName);
 
                 yield return www;
@@ -248,7 +251,7 @@ namespace FENDEZA
         IEnumerator UpdateComplete()
         {
             //创建Ver
-            CreatFile(serverVersion.ToString(), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
+            CreatFile(serverVersion.ToString(System.Globalization.CultureInfo.InvariantCulture), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
             yield return new WaitForEndOfFrame();
             QMonoSingleton<GameController>.I.RestartGame();
         }

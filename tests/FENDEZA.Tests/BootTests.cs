@@ -2,11 +2,13 @@
 // the data tables, the asset bundles and the restart.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace FENDEZA.Tests
@@ -86,6 +88,11 @@ namespace FENDEZA.Tests
             Assert.Equal(int.MinValue, GameData.Data.Seed[2].Price);
             Assert.Equal("", GameData.Data.Seed[2].Note);
             Assert.Equal(7, GameData.Data.Cards.Count);
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator
+            try { Assert.Equal(1.5f, XGameConfig.ToList(DataStream.Create("XGameConfig", "k▃1▃1.5▃s"))[0].FloatValue); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -95,8 +102,15 @@ namespace FENDEZA.Tests
             TPath.Init();
             ABManager.Init();
             ABManager.LoadManifest("AssetBundles");
-            ABManager.LoadAssetBundles(new List<string> { "sc_courtyard.ab", "a_seed.ab", "t2d_20010001.ab" });
+            int done = 0;
+            ABManager.LoadAssetBundles(new List<string> { "sc_courtyard.ab", "a_seed.ab", "t2d_20010001.ab" }, () => done++);
             Assert.Equal(new[] { "a_crop.ab", "a_seed.ab", "sc_courtyard.ab", "t2d_20010001.ab" }, ABManager.LoadedAssetBundle.Keys);
+            Assert.Equal(1, done);   // once, when the whole list is in
+            ABManager.LoadAssetBundles(new List<string> { "a_seed.ab" }, () => done++);
+            Assert.Equal(2, done);   // and when all of it was in already
+            Image image = new GameObject().AddComponent<Image>();
+            TImage.SetSprite(image, "1", "Seed", 0.5f);
+            Assert.Equal(0.5f, image.color.a);
 
             foreach (string name in new[] { "sc_courtyard.ab", "t2d_20010001.ab", "a_crop.ab" }) ABManager.UnLoadAB(name);
             Assert.Equal(new[] { "a_seed.ab", "sc_courtyard.ab" }, ABManager.LoadedAssetBundle.Keys);

@@ -1,9 +1,13 @@
 // Jobs 2 and 3: the game started from HotFix_Project.dll, loaded with Assembly.Load (Android) and into
 // ILRuntime's AppDomain with its pdb (IOS); the hot-fix part then runs the game.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using LitJson;
 using FENDEZA;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace FENDEZA.Tests
@@ -53,6 +57,30 @@ namespace FENDEZA.Tests
             Assert.Equal("HotFix_Project", view.GetType().Assembly.GetName().Name);
             Assert.Same(window, view._view);
             Assert.Equal(WindowsState.Show, view.WinState);
+
+            // The hot-fix part's own bundle, sprite, table and settings helpers.
+            int done = 0;
+            HotFix("FENDEZA.ABManager").GetMethod("LoadAssetBundles").Invoke(null, new object[] { new List<string> { "a_seed.ab" }, (Action)(() => done++) });
+            Assert.Equal(1, done);   // loaded at the boot already
+            Image image = new GameObject().AddComponent<Image>();
+            HotFix("FENDEZA.TImage").GetMethod("SetSprite", new[] { typeof(Image), typeof(string), typeof(string), typeof(float) })
+                .Invoke(null, new object[] { image, "1", "Seed", 0.5f });
+            Assert.Equal(0.5f, image.color.a);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator
+            try
+            {
+                object table = HotFix("FENDEZA.DataStream").GetMethod("Create").Invoke(null, new object[] { "XGameConfig", "k▃1▃1.5▃s", null });
+                dynamic rows = HotFix("FENDEZA.XGameConfig").GetMethod("ToList").Invoke(null, new[] { table });
+                Assert.Equal(1.5f, (float)rows[0].FloatValue);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+            Type tjson = HotFix("FENDEZA.TJson");
+            object settings = Activator.CreateInstance(tjson, JsonMapper.ToObject("{\"fa\":[0.5,2]}"));
+            Activator.CreateInstance(tjson, JsonMapper.ToObject("{\"fa\":[1]}"));   // another file
+            object[] args = { null, "fa" };
+            tjson.GetMethod("LoadData", new[] { typeof(float[]).MakeByRefType(), typeof(string) }).Invoke(settings, args);
+            Assert.Equal(new[] { 0.5f, 2f }, (float[])args[0]);
             if (mode != AppMode.IOS) return;
             Assert.Contains(typeof(Action<float>), GameController.I.Appdomain.DelegateManager.Registered);
             Assert.IsType<CoroutineAdapter>(GameController.I.Appdomain.CrossBindingAdaptors[typeof(System.Collections.IEnumerator)]);

@@ -79,10 +79,11 @@ namespace FENDEZA.Tests
             finally { CourtyardInfo.DefauleWin.Remove("wStore"); }
 
             // A scene whose bundle isn't resident: loaded for the change, unloaded once the scene is in.
-            ScenesManager.LoadingScene(ScenesInfo.Sunset);
+            bool done = false;
+            ScenesManager.LoadingScene(ScenesInfo.Sunset, e => done = true);
             Game.RunUntil(() => In(ScenesInfo.Loading, "wLoading"));
             Assert.Contains("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
-            Game.RunUntil(() => In(ScenesInfo.Sunset, "wBack"));
+            Game.RunUntil(() => In(ScenesInfo.Sunset, "wBack") && done);
             Assert.DoesNotContain("sc_sunset.ab", ABManager.LoadedAssetBundle.Keys);
             Assert.Contains("sc_courtyard.ab", ABManager.LoadedAssetBundle.Keys);
         }

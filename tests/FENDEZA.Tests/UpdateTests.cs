@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -100,13 +101,16 @@ namespace FENDEZA.Tests
         public void NewerVersionDownloadsCopiesAndRestarts(AppMode mode)
         {
             string seeds = File.ReadAllText(Application.streamingAssetsPath + "/Data/XML/XSeed.xml").Replace("▃Wheat▃", "▃Rye▃");
-            Serve("2", Url + "Data/XML/|Data/XML/|XSeed.xml\n" + Url + "AssetBundles/|AssetBundles/|a_seed.ab\n",
+            Serve("1.5", Url + "Data/XML/|Data/XML/|XSeed.xml\n" + Url + "AssetBundles/|AssetBundles/|a_seed.ab\n",
                 ("FileServer/ver/Data/XML/XSeed.xml", seeds), ("FileServer/ver/AssetBundles/a_seed.ab", "new bundle"));
-            RunToMainScene(mode);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator
+            try { RunToMainScene(mode); }
+            finally { CultureInfo.CurrentCulture = culture; }
 
             // Boots again after the update; the second check finds the new ver and goes on.
             Assert.Equal(new[] { "Start", "Update", "Start", "Update", "Loading", "Courtyard" }, scenes);
-            Assert.Equal("2", File.ReadAllText(Local + "ver"));
+            Assert.Equal("1.5", File.ReadAllText(Local + "ver"));
             Assert.Equal("new bundle", File.ReadAllText(Local + "AssetBundles/a_seed.ab"));
             Assert.False(Directory.Exists(Local + "Temp"));
             // The tables loaded after the restart come from persistentDataPath.

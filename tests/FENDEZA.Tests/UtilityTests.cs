@@ -122,6 +122,11 @@ namespace FENDEZA.Tests
             Assert.InRange(b, 13, 14);
             Assert.Equal(0, c);
             Assert.Equal(new[] { tb }, g._timerGs);
+
+            int z = 0;
+            g.Add(0f, 0, d => { if (++z > 9) g.Remove(d); });   // no interval, run forever: once a frame
+            Frames(3, g.Update);
+            Assert.Equal(3, z);
         }
 
         [Fact]
@@ -156,6 +161,12 @@ namespace FENDEZA.Tests
             Assert.Equal((1.5, 3, "x", true), (d, i, s, b));
             Assert.Equal((2, 2, 1), (ia.Length, fa.Length, sa.Length));
             Assert.Equal((1, 1, 1, 1), (sd.Count, id.Count, fd.Count, crops.Count));
+
+            var whole = new TJson(JsonMapper.ToObject("{\"d\":4,\"fa\":[2],\"fd\":{\"k\":3}}"));   // another file, whole numbers
+            json.LoadData(ref d, "d");   // still its own file
+            Assert.Equal(1.5, d);
+            whole.LoadData(ref d, "d"); whole.LoadData(ref fa, "fa"); whole.LoadData(ref fd, "fd");
+            Assert.Equal((4.0, 2f, 3f), (d, fa[0], fd["k"]));
         }
 
         [Fact]

@@ -82,9 +82,9 @@ namespace FENDEZA
                 }
                 string path = TPath.GetDataPath("AssetBundles/" + abName);
                 AssetBundle assetBundle = AssetBundle.LoadFromFile(path);
-                onLoadCompleted?.Invoke();
                 LoadedAssetBundle.Add(abName, assetBundle);
             }
+            onLoadCompleted?.Invoke();
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace FENDEZA
             string v = GetField();
             if (string.IsNullOrEmpty(v))
                 return Single.MinValue;
-            return Convert.ToSingle(v);
+            return Convert.ToSingle(v, System.Globalization.CultureInfo.InvariantCulture);
         }
         public string GetString()
         {
@@ -134,7 +134,7 @@ namespace FENDEZA
             List<float> inner = new List<float>();
             string[] inners = v.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
             for (int j = 0; j < inners.Length; j++)
-                inner.Add(Convert.ToSingle(inners[j]));
+                inner.Add(Convert.ToSingle(inners[j], System.Globalization.CultureInfo.InvariantCulture));
             return inner;
         }
         private List<bool> _GetTableString_Bool(string v)

@@ -11,7 +11,7 @@ namespace FENDEZA
             animEvent.animEnd = action;
             AnimationEvent ani_evt = new AnimationEvent();
             ani_evt.time = time;
-            ani_evt.functionName = "AnimEnd";
+            ani_evt.functionName = functionName;
             ani.clip.AddEvent(ani_evt);
         }
 
@@ -22,7 +22,7 @@ namespace FENDEZA
             animEvent.animEnd = action;
             AnimationEvent ani_evt = new AnimationEvent();
             ani_evt.time = time;
-            ani_evt.functionName = "AnimEnd";
+            ani_evt.functionName = functionName;
             clip.AddEvent(ani_evt);
         }
 

@@ -34,7 +34,7 @@ namespace FENDEZA
                 ab = _abDic[abName];
             }
             Sprite sp = ab.LoadAsset<Sprite>(imageName);
-            SetSprite(image, sp);
+            SetSprite(image, sp, alpha);
         }
 
         public static void SetSprite(SpriteRenderer image, string imageName, string abName)

@@ -1,7 +1,6 @@
 /*
- * Reads typed settings out of a LitJson object by key into variables the caller owns. The
- * constructor keeps the object and its key set in static fields, so every TJson instance reads
- * from whichever object was passed to the most recent constructor. Each LoadData overload checks
+ * Reads typed settings out of a LitJson object by key into variables the caller owns. Each
+ * instance reads the object passed to its own constructor. Each LoadData overload checks
  * the key first; when the key is absent it returns without touching the ref argument, so callers
  * set their defaults before the call.
  */
@@ -13,8 +12,8 @@ namespace FENDEZA
 {
     public class TJson 
     {
-        private static ICollection<string> JsonKeys;
-        private static JsonData Json;
+        private ICollection<string> JsonKeys;
+        private JsonData Json;
 
         public TJson(JsonData json) {
             Json = json; JsonKeys = json.Keys;
@@ -23,9 +22,8 @@ namespace FENDEZA
         public void LoadData(ref double floatConfig, string key)
         {
             if (!JsonKeys.Contains(key)) return;
-            // The explicit cast needs the JSON value to hold exactly this type, otherwise LitJson
-            // throws InvalidCastException.
-            floatConfig = (double)Json[key];
+            // A whole number is held as an integer, which LitJson's double cast refuses.
+            floatConfig = Json[key].IsDouble ? (double)Json[key] : (long)Json[key];
         }
         public void LoadData(ref int intConfig, string key)
         {
@@ -61,7 +59,7 @@ namespace FENDEZA
             floatArrayConfig = new float[array.Count];
             for (int i = 0; i < array.Count; ++i)
             {
-                floatArrayConfig[i] = (float)(double)array[i];
+                floatArrayConfig[i] = (float)(array[i].IsDouble ? (double)array[i] : (long)array[i]);
             }
         }
         public void LoadData(ref string[] stringArrayConfig, string key)
@@ -109,7 +107,7 @@ namespace FENDEZA
             List<string> keys = new List<string>(dic.Keys);
             for (int i = 0; i < dic.Count; ++i)
             {
-                floatDicConfig.Add(keys[i], (float)(double)dic[keys[i]]);
+                floatDicConfig.Add(keys[i], (float)(dic[keys[i]].IsDouble ? (double)dic[keys[i]] : (long)dic[keys[i]]));
             }
         }
 

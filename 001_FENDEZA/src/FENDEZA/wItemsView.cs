@@ -136,6 +136,7 @@ namespace FENDEZA
             for (int i = 0; i < Treasure_Items.Count; i++)
             {
                 Treasure_Items[i].transform.Find("Image").GetComponent<Image>().color = new Color(1, 1, 1, 0);
+                Treasure_Items[i].transform.Find("Num").GetComponent<Text>().text = "";
             }
             int b = 0;
             for (int a = 0; a < GameProfile.Profile.seeds.Count; a++)

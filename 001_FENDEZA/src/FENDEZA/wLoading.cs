@@ -41,7 +41,7 @@ namespace FENDEZA
             else
             {
                 LoadAB("sc_" + sceneName.ToLower() + ".ab");
-                LoadingScene(sceneName, false, (e) => { ABManager.UnLoadAB("sc_" + sceneName.ToLower() + ".ab"); });
+                LoadingScene(sceneName, false, (e) => { ABManager.UnLoadAB("sc_" + sceneName.ToLower() + ".ab"); onLoadCompleted?.Invoke(e); });
             }
         }
         /// <summary>

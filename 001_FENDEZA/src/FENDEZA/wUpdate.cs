@@ -112,8 +112,9 @@ namespace FENDEZA
                 www.Dispose();
                 yield break;
             }
-            localVersion = Convert.ToDouble(www.text);
+            localVersion = Convert.ToDouble(www.text, System.Globalization.CultureInfo.InvariantCulture);
             Debug.Log(localVersion);
+            www.Dispose();
             www = new WWW(SERVER_VERSION_URL);
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
@@ -123,7 +124,7 @@ namespace FENDEZA
                 www.Dispose();
                 yield break;
             }
-            serverVersion = Convert.ToDouble(www.text);
+            serverVersion = Convert.ToDouble(www.text, System.Globalization.CultureInfo.InvariantCulture);
             www.Dispose();
             Debug.Log(serverVersion);
             isOver = (serverVersion == localVersion);
@@ -182,6 +183,10 @@ namespace FENDEZA
                     isOver = true;
                     yield break;
                 }
+                if (www != null)
+                {
+                    www.Dispose();
+                }
                 www = new WWW(url + fileName);
                 yield return www;
                 if (!string.IsNullOrEmpty(www.error))
@@ -219,7 +224,7 @@ namespace FENDEZA
         /// </summary>
         IEnumerator UpdateComplete()
         {
-            CreatFile(serverVersion.ToString(), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
+            CreatFile(serverVersion.ToString(System.Globalization.CultureInfo.InvariantCulture), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
             yield return new WaitForEndOfFrame();
             QMonoSingleton<GameController>.I.RestartGame();
         }

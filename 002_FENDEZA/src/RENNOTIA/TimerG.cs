@@ -96,7 +96,7 @@ namespace RENNOTIA
 					{
 						_temp._runFn(_temp);
 					}
-					_temp._nextTime += _temp._interval;
+					_temp._nextTime = _temp._interval > 0 ? _temp._nextTime + _temp._interval : Time.unscaledTime;
 					
 					if (_i >= _timerGs.Count) 
 						return;
