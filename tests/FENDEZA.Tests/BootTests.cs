@@ -2,7 +2,6 @@
 // the data tables, the asset bundles and the restart.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using LitJson;
@@ -89,10 +88,7 @@ namespace FENDEZA.Tests
             Assert.Equal("", GameData.Data.Seed[2].Note);
             Assert.Equal(7, GameData.Data.Cards.Count);
 
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator
-            try { Assert.Equal(1.5f, XGameConfig.ToList(DataStream.Create("XGameConfig", "k▃1▃1.5▃s"))[0].FloatValue); }
-            finally { CultureInfo.CurrentCulture = culture; }
+            Game.WithCommaDecimals(() => Assert.Equal(1.5f, XGameConfig.ToList(DataStream.Create("XGameConfig", "k▃1▃1.5▃s"))[0].FloatValue));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Test helper: each test starts a fresh player with an empty save folder of the tests' own, and boots
 // the game the way the Start scene does.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using FENDEZA;
@@ -38,6 +39,15 @@ namespace FENDEZA.Tests
             };
             if (scene != null) Engine.SceneLoading += scene;
             SceneManager.LoadScene("Start");
+        }
+
+        /// <summary>Runs run as on a device whose culture writes decimals with a comma (de-DE).</summary>
+        public static void WithCommaDecimals(Action run)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { run(); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         /// <summary>Runs frames until done() holds, failing after maxFrames.</summary>

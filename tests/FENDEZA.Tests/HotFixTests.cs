@@ -2,7 +2,6 @@
 // ILRuntime's AppDomain with its pdb (IOS); the hot-fix part then runs the game.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using LitJson;
 using FENDEZA;
@@ -66,15 +65,12 @@ namespace FENDEZA.Tests
             HotFix("FENDEZA.TImage").GetMethod("SetSprite", new[] { typeof(Image), typeof(string), typeof(string), typeof(float) })
                 .Invoke(null, new object[] { image, "1", "Seed", 0.5f });
             Assert.Equal(0.5f, image.color.a);
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator
-            try
+            Game.WithCommaDecimals(() =>
             {
                 object table = HotFix("FENDEZA.DataStream").GetMethod("Create").Invoke(null, new object[] { "XGameConfig", "k▃1▃1.5▃s", null });
                 dynamic rows = HotFix("FENDEZA.XGameConfig").GetMethod("ToList").Invoke(null, new[] { table });
                 Assert.Equal(1.5f, (float)rows[0].FloatValue);
-            }
-            finally { CultureInfo.CurrentCulture = culture; }
+            });
             Type tjson = HotFix("FENDEZA.TJson");
             object settings = Activator.CreateInstance(tjson, JsonMapper.ToObject("{\"fa\":[0.5,2]}"));
             Activator.CreateInstance(tjson, JsonMapper.ToObject("{\"fa\":[1]}"));   // another file

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -103,10 +102,7 @@ namespace FENDEZA.Tests
             string seeds = File.ReadAllText(Application.streamingAssetsPath + "/Data/XML/XSeed.xml").Replace("▃Wheat▃", "▃Rye▃");
             Serve("1.5", Url + "Data/XML/|Data/XML/|XSeed.xml\n" + Url + "AssetBundles/|AssetBundles/|a_seed.ab\n",
                 ("FileServer/ver/Data/XML/XSeed.xml", seeds), ("FileServer/ver/AssetBundles/a_seed.ab", "new bundle"));
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a comma decimal separator
-            try { RunToMainScene(mode); }
-            finally { CultureInfo.CurrentCulture = culture; }
+            Game.WithCommaDecimals(() => RunToMainScene(mode));
 
             // Boots again after the update; the second check finds the new ver and goes on.
             Assert.Equal(new[] { "Start", "Update", "Start", "Update", "Loading", "Courtyard" }, scenes);
