@@ -1,4 +1,4 @@
-// Job 28: the scene components, put into a scene as it loads (as its asset would hold them) and run
+// The scene components, put into a scene as it loads (as its asset would hold them) and run
 // through the engine's Awake/Start and a second scene load.
 using Origami.RenvoRo.Effect;
 using UnityEngine;

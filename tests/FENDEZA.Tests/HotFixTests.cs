@@ -1,4 +1,4 @@
-// Jobs 2 and 3: the game started from HotFix_Project.dll, loaded with Assembly.Load (Android) and into
+// The game started from HotFix_Project.dll, loaded with Assembly.Load (Android) and into
 // ILRuntime's AppDomain with its pdb (IOS); the hot-fix part then runs the game.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Windows and screens (jobs 8 to 13, and the come back of 23) in Developing mode: the game boots through
+// Windows and screens, and coming back (GameLogic.ComeBack), in Developing mode: the game boots through
 // the Update and Loading scenes to the Courtyard, whose objects Scenes.Build puts in, and the tests click
 // the real buttons and touch the scene.
 using System;

@@ -1,4 +1,4 @@
-// Jobs 24-27: events (GEventM), timers (Timer, TimerG), TJson and Currency. Nothing in the game calls
+// Events (GEventM), timers (Timer, TimerG), TJson and Currency. Nothing in the game calls
 // these yet, so each test drives them the way a caller's Update would, one frame at a time.
 using System;
 using System.Collections.Generic;
