@@ -53,10 +53,10 @@ public class wBackView : View
 
     private void onAniEnd()
     {
-        WindowsInfo.AddDefauleWinBeforeMask(CourtyardInfo.DefauleWin, "wAlbum");
+        WindowsInfo.AddDefaultWinBeforeMask(CourtyardInfo.DefaultWin, "wAlbum");
         ScenesManager.LoadingScene("Courtyard", (op) => {
             // The album entry is removed once the load finishes, so it applies only to this visit.
-            CourtyardInfo.DefauleWin.Remove("wAlbum");
+            CourtyardInfo.DefaultWin.Remove("wAlbum");
         });
     }
 

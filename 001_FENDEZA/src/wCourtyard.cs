@@ -39,7 +39,7 @@ public class wCourtyard : Presenter<wCourtyardView>
     {
         if (wCourtyardView.firstOpen)
         {
-            _view.SetFirseOpen();
+            _view.SetFirstOpen();
         }
 
     }

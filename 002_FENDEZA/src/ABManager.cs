@@ -30,39 +30,39 @@ namespace FENDEZA
 
 			LoadManifest("AssetBundles");
 
-			List<string> mAbNamesList = new List<string>();
-			mAbNamesList.Add("sc_" + "Update".ToLower() + ".ab");
+			List<string> abNames = new List<string>();
+			abNames.Add("sc_" + "Update".ToLower() + ".ab");
 
-			LoadAssetBundles(mAbNamesList);
+			LoadAssetBundles(abNames);
 
 			
-			mAbNamesList = new List<string>();
-			mAbNamesList.Add("sc_" + "Loading".ToLower() + ".ab");
+			abNames = new List<string>();
+			abNames.Add("sc_" + "Loading".ToLower() + ".ab");
 			
-			LoadAssetBundles(mAbNamesList);
+			LoadAssetBundles(abNames);
 
-			mAbNamesList = new List<string>();
-			mAbNamesList.Add("a_seed.ab");
+			abNames = new List<string>();
+			abNames.Add("a_seed.ab");
 
-			LoadAssetBundles(mAbNamesList);
+			LoadAssetBundles(abNames);
 
-			mAbNamesList = new List<string>();
-			mAbNamesList.Add("a_crop.ab");
+			abNames = new List<string>();
+			abNames.Add("a_crop.ab");
 
-			LoadAssetBundles(mAbNamesList);
+			LoadAssetBundles(abNames);
 
-			mAbNamesList = new List<string>();
-			mAbNamesList.Add("a_thumbnail.ab");
+			abNames = new List<string>();
+			abNames.Add("a_thumbnail.ab");
 
-			LoadAssetBundles(mAbNamesList);
+			LoadAssetBundles(abNames);
 		}
 
 		public static void LoadManifest (string name)
 		{
 			if (manifest != null)
 				return;
-			string incompletePath = TPath.GetDataPath ("AssetBundles/" + name);
-			AssetBundle assetBundle = AssetBundle.LoadFromFile (incompletePath);
+			string path = TPath.GetDataPath ("AssetBundles/" + name);
+			AssetBundle assetBundle = AssetBundle.LoadFromFile (path);
 			manifest = assetBundle.LoadAsset<AssetBundleManifest> ("AssetBundleManifest");
 			assetBundle.Unload (false);
 		}
@@ -82,15 +82,15 @@ namespace FENDEZA
 					continue;
 				}
 
-				string[] deportList = manifest.GetAllDependencies(abName);
-				if (deportList.Length > 0)
+				string[] dependencies = manifest.GetAllDependencies(abName);
+				if (dependencies.Length > 0)
 				{
-					LoadAssetBundlesDeep(new List<string>(deportList));
+					LoadAssetBundlesDeep(new List<string>(dependencies));
 				}
 
-				string incompletePath = TPath.GetDataPath ("AssetBundles/" + abName);
+				string path = TPath.GetDataPath ("AssetBundles/" + abName);
 
-				AssetBundle assetBundle = AssetBundle.LoadFromFile (incompletePath);
+				AssetBundle assetBundle = AssetBundle.LoadFromFile (path);
 
 				LoadedAssetBundle.Add (abName, assetBundle);
 			}
@@ -98,12 +98,12 @@ namespace FENDEZA
 				onLoadCompleted ();
 		}
 
-		public static void UnLoadAB(string abName,bool isDestory = false)
+		public static void UnLoadAB(string abName,bool isDestroy = false)
         {
 			if (ResidentAssetBundle.Contains(abName)) return;
 			if (!LoadedAssetBundle.ContainsKey(abName)) return;
 			Debug.Log("卸载" + abName);
-			LoadedAssetBundle[abName].Unload(isDestory);
+			LoadedAssetBundle[abName].Unload(isDestroy);
 			LoadedAssetBundle.Remove(abName);
 		}
 	}

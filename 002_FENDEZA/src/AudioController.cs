@@ -163,7 +163,7 @@ namespace FENDEZA
 
 		public void SetMusicVolume()
 		{
-			object config = TCross.GetStaitcField("FENDEZA.GameProfile", "Config");
+			object config = TCross.GetStaticField("FENDEZA.GameProfile", "Config");
 			float musicVolume = Convert.ToSingle(TCross.GetField("FENDEZA.GameConfigData", "musicVolume", config));
 			float musicSourceVolume = Convert.ToSingle(TCross.GetField("FENDEZA.GameConfigData", "musicSourceVolume", config));
 			music.volume = musicVolume * musicSourceVolume;
@@ -171,7 +171,7 @@ namespace FENDEZA
 
 		public void SetSoundVolume()
 		{
-			object config = TCross.GetStaitcField("FENDEZA.GameProfile", "Config");
+			object config = TCross.GetStaticField("FENDEZA.GameProfile", "Config");
 			float soundVolume = Convert.ToSingle(TCross.GetField("FENDEZA.GameConfigData", "soundVolume", config));
 			float soundSourceVolume = Convert.ToSingle(TCross.GetField("FENDEZA.GameConfigData", "soundSourceVolume", config));
 			effect.volume = soundVolume * soundSourceVolume;

@@ -4,7 +4,7 @@ public class FindCamera : MonoBehaviour
 {
 	void Start()
 	{
-		Camera parentCanmera = GameObject.Find("Main Camera").GetComponent<Camera>();
-		GetComponent<Canvas>().worldCamera = parentCanmera;
+		Camera mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
+		GetComponent<Canvas>().worldCamera = mainCamera;
 	}
 }

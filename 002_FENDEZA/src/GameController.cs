@@ -28,7 +28,7 @@ namespace FENDEZA
 		{
 			if (mode == AppMode.IOS)
 			{
-				StartCoroutine(LoadILRunTime("HotFix_Project"));
+				StartCoroutine(LoadILRuntime("HotFix_Project"));
 			}else if(mode == AppMode.Android)
 			{
 				StartCoroutine(LoadAssembly("HotFix_Project"));
@@ -65,7 +65,7 @@ namespace FENDEZA
 		{
 		}
 
-		IEnumerator LoadILRunTime(string dllName)
+		IEnumerator LoadILRuntime(string dllName)
 		{
 			Appdomain = new ILRuntime.Runtime.Enviorment.AppDomain();
 

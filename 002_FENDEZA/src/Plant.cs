@@ -93,8 +93,8 @@ namespace FENDEZA
         /// </summary>
         public static int GetCropState(Crop crop)
         {
-            TimeSpan cha = DateTime.Now - crop.plantTime;
-            return cha.TotalMinutes < 3 ? (int)cha.TotalMinutes : 3;
+            TimeSpan span = DateTime.Now - crop.plantTime;
+            return span.TotalMinutes < 3 ? (int)span.TotalMinutes : 3;
         }
     }
 }

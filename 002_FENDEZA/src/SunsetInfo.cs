@@ -7,6 +7,6 @@ namespace FENDEZA
 	public class SunsetInfo
 	{
         public static List<string> windows = new List<string>() { "wBack", "wLoadingMask" };//要卸载的窗口集合
-        public static List<string> DefauleWin= new List<string>() { "wBack", "wLoadingMask" };//要卸载的窗口集合
+        public static List<string> DefaultWin= new List<string>() { "wBack", "wLoadingMask" };//要卸载的窗口集合
 	}
 }

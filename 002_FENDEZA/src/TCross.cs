@@ -28,7 +28,7 @@ namespace FENDEZA
 			}
 		}
 
-		public static object GetStaitcField(string className, string fieldName)
+		public static object GetStaticField(string className, string fieldName)
 		{
 			if(GameController.mode == AppMode.Developing)
 			{

@@ -19,12 +19,12 @@ namespace FENDEZA
 		}
 
 		//设置图片显示 image中AB的图名
-		public static void SetSprite(Image image, string imageName,string altasName, float alpha = 1)
+		public static void SetSprite(Image image, string imageName,string atlasName, float alpha = 1)
 		{
 		
 			AssetBundle ab;
 			Sprite sprite;
-			string abName = "a_" + altasName.ToLower () + ".ab";
+			string abName = "a_" + atlasName.ToLower () + ".ab";
 
 			if (!_abDic.ContainsKey (abName)) {
 				ab = ABManager.LoadedAssetBundle[abName];

@@ -117,8 +117,8 @@ namespace FENDEZA
 			PlantState.Clear ();
 			List<string> keys = new List<string> (jd.Keys);
 			for (int i = 0; i < jd.Count; i++) {
-				Crop setting = JsonMapper.ToObject<Crop> (jd[keys[i]].ToJson ());
-				PlantState.Add(keys[i] ,setting);
+				Crop crop = JsonMapper.ToObject<Crop> (jd[keys[i]].ToJson ());
+				PlantState.Add(keys[i] ,crop);
 			}
 		}
 

@@ -236,12 +236,12 @@ namespace FENDEZA
             }
 
             int year = list[0] >= 0 ? list[0] : DateTime.Now.Year;
-            int moon = list[1] >= 0 ? list[1] : DateTime.Now.Month;
+            int month = list[1] >= 0 ? list[1] : DateTime.Now.Month;
             int day = list[2] >= 0 ? list[2] : DateTime.Now.Day;
             int hour = list[3] >= 0 ? list[3] : DateTime.Now.Hour;
             int minute = list[4] >= 0 ? list[4] : DateTime.Now.Minute;
             int second = list[5] >= 0 ? list[5] : DateTime.Now.Second;
-            return new DateTime(year, moon, day, hour, minute, second);
+            return new DateTime(year, month, day, hour, minute, second);
         }
         public static bool CanRefreshDo(DateTime lastDoTime)
         {

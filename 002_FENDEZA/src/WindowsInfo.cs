@@ -2,7 +2,7 @@
  * Holds UI window names and, for each scene, every window it may open plus the subset it opens by
  * default. Each scene class builds its two lists in a static constructor. Init then gathers them
  * into two dictionaries keyed by scene name. The dictionaries hold the same list objects, so later
- * edits to a scene's DefauleWin list show through DefaultWindows.
+ * edits to a scene's DefaultWin list show through DefaultWindows.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -55,11 +55,11 @@ namespace FENDEZA
             AllWindows.Add(ScenesInfo.Update, UpdateInfo.windows);
             AllWindows.Add(ScenesInfo.Sunset, SunsetInfo.windows);
 
-            DefaultWindows.Add(ScenesInfo.Courtyard, CourtyardInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.House, HouseInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.Loading, LoadingInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.Update, UpdateInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.Sunset, SunsetInfo.DefauleWin);
+            DefaultWindows.Add(ScenesInfo.Courtyard, CourtyardInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.House, HouseInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.Loading, LoadingInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.Update, UpdateInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.Sunset, SunsetInfo.DefaultWin);
         }
 
         /// <summary>
@@ -68,18 +68,18 @@ namespace FENDEZA
         /// wLoadingMask] with wStore becomes [wHouse, wMenu, wStore, wLoadingMask]. A list without
         /// the mask ends with it afterwards, and a window already present is added a second time.
         /// </summary>
-        public static void AddDefauleWinBeforeMask(List<string> DefauleWin, string win)
+        public static void AddDefaultWinBeforeMask(List<string> DefaultWin, string win)
         {
-            DefauleWin.Remove(WindowsInfo.wLoadingMask);
-            DefauleWin.Add(win);
-            DefauleWin.Add(WindowsInfo.wLoadingMask);
+            DefaultWin.Remove(WindowsInfo.wLoadingMask);
+            DefaultWin.Add(win);
+            DefaultWin.Add(WindowsInfo.wLoadingMask);
         }
     }
 
     public class CourtyardInfo
     {
         public static List<string> windows;
-        public static List<string> DefauleWin;
+        public static List<string> DefaultWin;
 
         /// <summary>
         /// Runs once, before CourtyardInfo is first used, so both lists exist by the time Init
@@ -104,9 +104,9 @@ namespace FENDEZA
              };
 
 
-            // wLoadingMask sits last here, which is the position AddDefauleWinBeforeMask keeps
+            // wLoadingMask sits last here, which is the position AddDefaultWinBeforeMask keeps
             // when it inserts a window.
-            DefauleWin = new List<string>()
+            DefaultWin = new List<string>()
             {
                 WindowsInfo.wCourtyard,
                 WindowsInfo.wMenu,
@@ -119,7 +119,7 @@ namespace FENDEZA
     public class HouseInfo
     {
         public static List<string> windows;
-        public static List<string> DefauleWin;
+        public static List<string> DefaultWin;
 
         static HouseInfo()
         {
@@ -137,7 +137,7 @@ namespace FENDEZA
              };
 
 
-            DefauleWin = new List<string>()
+            DefaultWin = new List<string>()
             {
                 WindowsInfo.wHouse,
                 WindowsInfo.wMenu,
@@ -149,7 +149,7 @@ namespace FENDEZA
     public class LoadingInfo
     {
         public static List<string> windows;
-        public static List<string> DefauleWin;
+        public static List<string> DefaultWin;
 
         static LoadingInfo()
         {
@@ -158,7 +158,7 @@ namespace FENDEZA
                 WindowsInfo.wLoading,
             };
             // Empty, so Loading has no default windows and no wLoadingMask entry.
-            DefauleWin = new List<string>()
+            DefaultWin = new List<string>()
             {
 
             };
@@ -168,7 +168,7 @@ namespace FENDEZA
     public class UpdateInfo
     {
         public static List<string> windows;
-        public static List<string> DefauleWin;
+        public static List<string> DefaultWin;
 
         static UpdateInfo()
         {
@@ -177,7 +177,7 @@ namespace FENDEZA
             {
                 WindowsInfo.wUpdate
             };
-            DefauleWin = new List<string>()
+            DefaultWin = new List<string>()
             {
                 WindowsInfo.wUpdate
             };

@@ -297,11 +297,11 @@ namespace FENDEZA
             }
 
             Grid_Point.GetComponent<ToggleGroup>().SetAllTogglesOff();
-            int perPageCardCout = now_go_cards.Count; //每页卡片张数
+            int perPageCardCount = now_go_cards.Count; //每页卡片张数
 
             //根据卡片总张数等情况生成相应的指示点
             int ownCard = nowCards.Count;         //拥有的卡片张数
-            pageCount = ownCard / perPageCardCout + (ownCard % perPageCardCout > 0 ? 1 : 0);    //总页数(向上取整)
+            pageCount = ownCard / perPageCardCount + (ownCard % perPageCardCount > 0 ? 1 : 0);    //总页数(向上取整)
             if (pageCount <= 0)                      //至少显示1页
                 pageCount = 1;
             else if (pageCount > maxPageCount)   //最多显示8页

@@ -59,10 +59,10 @@ namespace FENDEZA
 
         private void onAniEnd()
         {
-            WindowsInfo.AddDefauleWinBeforeMask(CourtyardInfo.DefauleWin, "wAlbum");
+            WindowsInfo.AddDefaultWinBeforeMask(CourtyardInfo.DefaultWin, "wAlbum");
             ScenesManager.LoadingScene("Courtyard", (e) =>
             {
-                CourtyardInfo.DefauleWin.Remove("wAlbum");
+                CourtyardInfo.DefaultWin.Remove("wAlbum");
             });
         }
     }

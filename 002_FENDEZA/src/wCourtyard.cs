@@ -32,7 +32,7 @@ namespace FENDEZA
         {
             if (wCourtyardView.firstOpen)
             {
-                _view.SetFirseOpen();
+                _view.SetFirstOpen();
             }
         }
 

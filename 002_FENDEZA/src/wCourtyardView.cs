@@ -130,7 +130,7 @@ namespace FENDEZA
         #region             初始化启动
 
         //设置开启视野
-        public void SetFirseOpen()
+        public void SetFirstOpen()
         {
             Camera.main.transform.localPosition = new Vector3(Camera.main.transform.localPosition.x, 26.39f, Camera.main.transform.localPosition.z);
             Go_First.localPosition = new Vector3(Go_First.localPosition.x, 26.39f, Go_First.localPosition.z);

@@ -20,7 +20,7 @@ namespace FENDEZA
         {
             if (wCourtyardView.firstOpen)
             {
-                _view.SetFirseOpen();
+                _view.SetFirstOpen();
             }
         }
         public override void OnUpdate() { }

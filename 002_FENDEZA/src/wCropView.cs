@@ -78,7 +78,7 @@ namespace FENDEZA
 
         #region             开启过场动画
         //设置开启视野
-        public void SetFirseOpen()
+        public void SetFirstOpen()
         {
             WinState = WindowsState.Busy;
             _view.gameObject.GetComponent<CanvasGroup>().alpha = 0;

@@ -60,9 +60,9 @@ namespace FENDEZA
             Sr_Book = Go_Book.GetComponent<SpriteRenderer>();
         }
 
-        public void Touch(GameObject GameObjec)
+        public void Touch(GameObject obj)
         {
-            string nameTag = GameObjec.name;
+            string nameTag = obj.name;
             switch (nameTag)
             {
                 case "Go_Photo":

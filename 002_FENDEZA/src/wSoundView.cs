@@ -37,7 +37,7 @@ namespace FENDEZA
         {
             Btn_Exit.onClick.AddListener(onExitClick);
             Slider_Sound.onValueChanged.AddListener(onSoundChanged);
-            Slider_Music.onValueChanged.AddListener(onMusichanged);
+            Slider_Music.onValueChanged.AddListener(onMusicChanged);
         }
 
         private void onExitClick()
@@ -45,9 +45,9 @@ namespace FENDEZA
             WindowsController.HideWin("wSound");
         }
 
-        private void onSoundChanged(float arg0)
+        private void onSoundChanged(float volume)
         {
-            GameProfile.Config.soundVolume = (double)arg0;
+            GameProfile.Config.soundVolume = (double)volume;
             QMonoSingleton<AudioController>.I.SetSoundVolume();
         }
 
@@ -55,9 +55,9 @@ namespace FENDEZA
         {
         }
 
-        private void onMusichanged(float arg0)
+        private void onMusicChanged(float volume)
         {
-            GameProfile.Config.musicVolume = (double)arg0;
+            GameProfile.Config.musicVolume = (double)volume;
             QMonoSingleton<AudioController>.I.SetMusicVolume();
         }
     }

@@ -7,7 +7,7 @@ namespace FENDEZA
     public class wStoreView : View
     {
         private Button Btn_Exit;
-        private GameObject Gaid_Store;
+        private GameObject Grid_Store;
         private List<GameObject> Store_Items = new List<GameObject>();
 
 
@@ -19,7 +19,7 @@ namespace FENDEZA
         {
             base.Init(view);
             Btn_Exit = _view.transform.Find("Btn_Exit").GetComponent<Button>();
-            Gaid_Store = _view.transform.Find("Store/Grid_Store").gameObject;
+            Grid_Store = _view.transform.Find("Store/Grid_Store").gameObject;
             InitStore();
         }
 
@@ -37,7 +37,7 @@ namespace FENDEZA
 
         void InitStoreItems()
         {
-            foreach (Transform child in Gaid_Store.transform)
+            foreach (Transform child in Grid_Store.transform)
             {
                 child.GetComponent<Toggle>().onValueChanged.AddListener(delegate (bool b) {
                     SelectedItems(child.GetComponent<Toggle>());
@@ -52,12 +52,12 @@ namespace FENDEZA
         /// </summary>
         void SetStore()
         {
-            Gaid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();
+            Grid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();
         }
 
         public void ResetStore()
         {
-            Gaid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();
+            Grid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();
         }
 
         /// <summary>

@@ -203,7 +203,7 @@ namespace FENDEZA
                     yield break;
                 }
                 bytes = www.bytes;
-                CreatFile(bytes, saveFilePath, saveFileName);
+                CreateFile(bytes, saveFilePath, saveFileName);
                 yield return new WaitForEndOfFrame();
             }
             www.Dispose();
@@ -251,7 +251,7 @@ namespace FENDEZA
         IEnumerator UpdateComplete()
         {
             //创建Ver
-            CreatFile(serverVersion.ToString(System.Globalization.CultureInfo.InvariantCulture), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
+            CreateFile(serverVersion.ToString(System.Globalization.CultureInfo.InvariantCulture), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
             yield return new WaitForEndOfFrame();
             QMonoSingleton<GameController>.I.RestartGame();
         }
@@ -262,7 +262,7 @@ namespace FENDEZA
         /// <param name="bytes"></param>
         /// <param name="savePath"></param>
         /// <param name="fileName"></param>
-        void CreatFile(byte[] bytes, string savePath, string fileName)
+        void CreateFile(byte[] bytes, string savePath, string fileName)
         {
             //创建本地目录
             TPath.CreateDirectory(savePath);
@@ -279,7 +279,7 @@ namespace FENDEZA
         /// <param name="text"></param>
         /// <param name="savePath"></param>
         /// <param name="fileName"></param>
-        void CreatFile(string text, string savePath, string fileName)
+        void CreateFile(string text, string savePath, string fileName)
         {
             FileStream f = new FileStream(savePath + fileName, FileMode.Create);
             StreamWriter s = new StreamWriter(f);

@@ -63,7 +63,7 @@ namespace FENDEZA.Tests
             ToCourtyard();
             Assert.Contains("sc_courtyard.ab", ABManager.LoadedAssetBundle.Keys);   // resident: kept after the load
 
-            WindowsInfo.AddDefauleWinBeforeMask(CourtyardInfo.DefauleWin, "wStore");
+            WindowsInfo.AddDefaultWinBeforeMask(CourtyardInfo.DefaultWin, "wStore");
             try
             {
                 GameLogic.ComeBack();
@@ -76,7 +76,7 @@ namespace FENDEZA.Tests
                 Transform mask = Find("Canvas/wLoadingMask").transform;
                 Assert.Equal(mask.parent.childCount - 1, mask.GetSiblingIndex());
             }
-            finally { CourtyardInfo.DefauleWin.Remove("wStore"); }
+            finally { CourtyardInfo.DefaultWin.Remove("wStore"); }
 
             // A scene whose bundle isn't resident: loaded for the change, unloaded once the scene is in.
             bool done = false;

@@ -157,7 +157,7 @@ namespace FENDEZA.Tests
             Assert.True(Get<Animator>("Canvas/wBack/Ani_BackLogo").GetCurrentAnimatorStateInfo(0).IsName("BackLogo_Action"));
             Arrive("Courtyard", "wAlbum");
             Assert.True(Open("wMenu"));
-            Assert.DoesNotContain("wAlbum", CourtyardInfo.DefauleWin);
+            Assert.DoesNotContain("wAlbum", CourtyardInfo.DefaultWin);
         }
 
         [Fact]

@@ -51,9 +51,9 @@ namespace FENDEZA
             if (manifest != null)
                 return;
             string path = TPath.GetDataPath("AssetBundles/" + name);
-            AssetBundle m_AssetBundleManifest = AssetBundle.LoadFromFile(path);
-            manifest = m_AssetBundleManifest.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
-            m_AssetBundleManifest.Unload(false);
+            AssetBundle assetBundle = AssetBundle.LoadFromFile(path);
+            manifest = assetBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
+            assetBundle.Unload(false);
         }
         /// <summary>
         /// 加载初始包体  包括加载依赖资源
@@ -75,10 +75,10 @@ namespace FENDEZA
                 if (LoadedAssetBundle.ContainsKey(abName))
                     continue;
                 //加载ab
-                string[] strs = manifest.GetAllDependencies(abName);
-                if (strs.Length != 0)
+                string[] dependencies = manifest.GetAllDependencies(abName);
+                if (dependencies.Length != 0)
                 {
-                    LoadAssetBundlesDeep(new List<string>(strs));
+                    LoadAssetBundlesDeep(new List<string>(dependencies));
                 }
                 string path = TPath.GetDataPath("AssetBundles/" + abName);
                 AssetBundle assetBundle = AssetBundle.LoadFromFile(path);
@@ -91,15 +91,15 @@ namespace FENDEZA
         /// 卸载当前ab包
         /// </summary>
         /// <param name="abName"></param>
-        /// <param name="isDestory">是否清除内存</param>
-        public static void UnLoadAB(string abName, bool isDestory = false)
+        /// <param name="isDestroy">是否清除内存</param>
+        public static void UnLoadAB(string abName, bool isDestroy = false)
         {
             if (ResidentAssetBundle.Contains(abName))
                 return;
             if (!LoadedAssetBundle.ContainsKey(abName))
                 return;
             Debug.Log("卸载" + abName);
-            LoadedAssetBundle[abName].Unload(isDestory);
+            LoadedAssetBundle[abName].Unload(isDestroy);
             LoadedAssetBundle.Remove(abName);
         }
     }

@@ -19,7 +19,7 @@ namespace FENDEZA
             "wCrop"
         };
 
-        public static List<string> DefauleWin = new List<string>() {
+        public static List<string> DefaultWin = new List<string>() {
             WindowsInfo.wCourtyard,
             WindowsInfo.wMenu,
             "wCrop",

@@ -15,7 +15,7 @@ namespace FENDEZA
             WindowsInfo.wStore,
             WindowsInfo.wLoadingMask
         };
-        public static List<string> DefauleWin = new List<string>() {
+        public static List<string> DefaultWin = new List<string>() {
             WindowsInfo.wHouse,
            WindowsInfo.wMenu,
             WindowsInfo.wLoadingMask

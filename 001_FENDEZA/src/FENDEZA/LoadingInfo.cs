@@ -7,7 +7,7 @@ namespace FENDEZA
         public static List<string> windows = new List<string>() {
             WindowsInfo.wLoading
         };
-        public static List<string> DefauleWin = new List<string>() {
+        public static List<string> DefaultWin = new List<string>() {
         };
     }
 }

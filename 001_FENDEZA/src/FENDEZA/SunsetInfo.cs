@@ -8,7 +8,7 @@ namespace FENDEZA
                 WindowsInfo.wBack,
                 WindowsInfo.wLoadingMask
             };
-            public static List<string> DefauleWin = new List<string>() {
+            public static List<string> DefaultWin = new List<string>() {
                     WindowsInfo.wBack,
                 WindowsInfo.wLoadingMask
             };

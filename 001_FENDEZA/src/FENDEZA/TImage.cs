@@ -20,10 +20,10 @@ namespace FENDEZA
             image.color = new Color(1, 1, 1, alpha);
         }
 
-        public static void SetSprite(Image image, string imageName, string altasName, float alpha = 1f)
+        public static void SetSprite(Image image, string imageName, string atlasName, float alpha = 1f)
         {
             AssetBundle ab;
-            string abName = "a_" + altasName.ToLower() + ".ab";
+            string abName = "a_" + atlasName.ToLower() + ".ab";
             if (_abDic.ContainsKey(abName) == false)
             {
                 ab = ABManager.LoadedAssetBundle[abName];

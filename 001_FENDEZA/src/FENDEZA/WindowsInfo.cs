@@ -56,22 +56,22 @@ namespace FENDEZA
             AllWindows.Add(ScenesInfo.Update, UpdateInfo.windows);
             AllWindows.Add(ScenesInfo.Sunset, SunsetInfo.windows);
 
-            DefaultWindows.Add(ScenesInfo.Courtyard, CourtyardInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.House, HouseInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.Loading, LoadingInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.Update, UpdateInfo.DefauleWin);
-            DefaultWindows.Add(ScenesInfo.Sunset, SunsetInfo.DefauleWin);
+            DefaultWindows.Add(ScenesInfo.Courtyard, CourtyardInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.House, HouseInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.Loading, LoadingInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.Update, UpdateInfo.DefaultWin);
+            DefaultWindows.Add(ScenesInfo.Sunset, SunsetInfo.DefaultWin);
 
 
 
 
         }
 
-        public static void AddDefauleWinBeforeMask(List<string> DefauleWin, string win)
+        public static void AddDefaultWinBeforeMask(List<string> DefaultWin, string win)
         {
-            DefauleWin.Remove(WindowsInfo.wLoadingMask);
-            DefauleWin.Add(win);
-            DefauleWin.Add(WindowsInfo.wLoadingMask);
+            DefaultWin.Remove(WindowsInfo.wLoadingMask);
+            DefaultWin.Add(win);
+            DefaultWin.Add(WindowsInfo.wLoadingMask);
         }
         #endregion
 

@@ -119,7 +119,7 @@ namespace FENDEZA
             WinState = WindowsState.Busy;
         }
 
-        public void SetFirseOpen()
+        public void SetFirstOpen()
         {
             Camera.main.transform.localPosition = new Vector3(Camera.main.transform.localPosition.x, 26.39f, Camera.main.transform.localPosition.z);
             Go_First.localPosition = new Vector3(Go_First.localPosition.x, 26.39f, Go_First.localPosition.z);

@@ -29,7 +29,7 @@ namespace FENDEZA
         {
             if (wCourtyardView.firstOpen)
             {
-                _view.SetFirseOpen();
+                _view.SetFirstOpen();
             }
         }
 

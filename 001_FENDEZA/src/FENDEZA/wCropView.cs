@@ -62,7 +62,7 @@ namespace FENDEZA
             wPlant.OpenPlant(index);
         }
 
-        public void SetFirseOpen()
+        public void SetFirstOpen()
         {
             WinState = WindowsState.Busy;
             _view.gameObject.GetComponent<CanvasGroup>().alpha = 0;

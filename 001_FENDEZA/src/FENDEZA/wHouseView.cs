@@ -51,10 +51,10 @@ namespace FENDEZA
             Sr_Book = Go_Book.GetComponent<SpriteRenderer>();
         }
 
-        public void Touch(GameObject GameObjec)
+        public void Touch(GameObject obj)
         {
 
-            switch (GameObjec.name)
+            switch (obj.name)
             {
                 case "Go_Photo":
                     TAnim.SwitchActionAnim(Ani_Photo, false, Ani_Photo.name.Split('_')[1] + "_Action");

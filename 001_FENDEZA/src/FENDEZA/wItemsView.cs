@@ -87,14 +87,14 @@ namespace FENDEZA
             Btn_Exit.onClick.AddListener(onExitClick);
 
             Btn_TreasureResearch.onClick.AddListener(onTreasureResearchClick);
-            Btn_TreasureDel.onClick.AddListener(oTreasureDelClick);
+            Btn_TreasureDel.onClick.AddListener(onTreasureDelClick);
             Btn_TreasureShare.onClick.AddListener(onTreasureShareClick);
 
             Btn_ArticleShare.onClick.AddListener(onArticleShareClick);
             Btn_ArticleDel.onClick.AddListener(onArticleDelClick);
 
             Toggle_Treasure.onValueChanged.AddListener(ToggleTreasureChange);
-            Toggle_Article.onValueChanged.AddListener(ToggleItemChange);
+            Toggle_Article.onValueChanged.AddListener(ToggleArticleChange);
 
         }
 
@@ -175,7 +175,7 @@ namespace FENDEZA
             SetTreasureGroup();
         }
 
-        private void ToggleItemChange(bool isOn)
+        private void ToggleArticleChange(bool isOn)
         {
             Article.SetActive(isOn);
             Treasure.SetActive(!isOn);
@@ -205,7 +205,7 @@ namespace FENDEZA
             QMonoSingleton<AudioController>.I.PlayClickEffect(null);
         }
 
-        private void oTreasureDelClick()
+        private void onTreasureDelClick()
         {
             QMonoSingleton<AudioController>.I.PlayClickEffect(null);
         }

@@ -27,7 +27,7 @@ namespace FENDEZA
         {
             if (wCourtyardView.firstOpen)
             {
-                _view.SetFirseOpen();
+                _view.SetFirstOpen();
             }
         }
 

@@ -82,7 +82,7 @@ namespace FENDEZA
             Currency.text = GameProfile.Profile.Currency.ToString();
         }
 
-        public void SetFirseOpen()
+        public void SetFirstOpen()
         {
             WinState = WindowsState.Busy;
             _view.gameObject.GetComponent<CanvasGroup>().alpha = 0;

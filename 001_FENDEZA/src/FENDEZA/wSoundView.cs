@@ -38,7 +38,7 @@ namespace FENDEZA
         {
             Btn_Exit.onClick.AddListener(onExitClick);
             Slider_Sound.onValueChanged.AddListener(onSoundChanged);
-            Slider_Music.onValueChanged.AddListener(onMusichanged);
+            Slider_Music.onValueChanged.AddListener(onMusicChanged);
         }
 
         /// <summary>
@@ -52,10 +52,10 @@ namespace FENDEZA
         /// <summary>
         /// 调节声音大小
         /// </summary>
-        /// <param name="arg0"></param>
-        void onSoundChanged(float arg0)
+        /// <param name="volume"></param>
+        void onSoundChanged(float volume)
         {
-            GameProfile.Config.soundVolume = arg0;
+            GameProfile.Config.soundVolume = volume;
             QMonoSingleton<AudioController>.I.SetSoundVolume();
         }
 
@@ -67,10 +67,10 @@ namespace FENDEZA
         /// <summary>
         /// 调节音乐大小
         /// </summary>
-        /// <param name="arg0"></param>
-        private void onMusichanged(float arg0)
+        /// <param name="volume"></param>
+        private void onMusicChanged(float volume)
         {
-            GameProfile.Config.musicVolume = arg0;
+            GameProfile.Config.musicVolume = volume;
             QMonoSingleton<AudioController>.I.SetMusicVolume();
 
         }

@@ -8,13 +8,13 @@ namespace FENDEZA
     {
         private Button Btn_Exit;
 
-        private GameObject Gaid_Store;
+        private GameObject Grid_Store;
         private List<GameObject> Store_Items = new List<GameObject>();
         public override void Init(GameObject view)
         {
             base.Init(view);
             Btn_Exit = _view.transform.Find("Btn_Exit").GetComponent<Button>();
-            Gaid_Store = _view.transform.Find("Store/Grid_Store").gameObject;
+            Grid_Store = _view.transform.Find("Store/Grid_Store").gameObject;
             InitStore();
         }
 
@@ -38,7 +38,7 @@ namespace FENDEZA
         /// </summary>
         void InitStoreItems()
         {
-            foreach (Transform child in Gaid_Store.transform)
+            foreach (Transform child in Grid_Store.transform)
             {
                 child.GetComponent<Toggle>().onValueChanged.AddListener(
                     (bool e) =>
@@ -57,11 +57,11 @@ namespace FENDEZA
         /// </summary>
         void SetStore()
         {
-            Gaid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();
+            Grid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();
         }
         public void ResetStore()
         {
-               Gaid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();            
+               Grid_Store.GetComponent<ToggleGroup>().SetAllTogglesOff();            
         }
         /// <summary>
         /// 退出按钮绑定

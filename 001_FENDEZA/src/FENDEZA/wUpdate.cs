@@ -197,7 +197,7 @@ namespace FENDEZA
                     yield break;
                 }
                 byte[] result = www.bytes;
-                CreatFile(result, downloadPath, fileName);
+                CreateFile(result, downloadPath, fileName);
                 yield return new WaitForEndOfFrame();
             }
             www.Dispose();
@@ -211,10 +211,10 @@ namespace FENDEZA
             string[] files = Directory.GetFiles(TPath.DownloadPath, "*", SearchOption.AllDirectories);
             for (int i = 0; i < files.Length; i++)
             {
-                string sourchPath = files[i].Replace('\\', '/');
-                string filePath = sourchPath.Replace(TPath.DownloadPath, TPath.Sys_persistentDataPath);
+                string sourcePath = files[i].Replace('\\', '/');
+                string filePath = sourcePath.Replace(TPath.DownloadPath, TPath.Sys_persistentDataPath);
                 TPath.CreateDirectory(filePath, false);
-                File.Copy(sourchPath, filePath, true);
+                File.Copy(sourcePath, filePath, true);
             }
             Directory.Delete(TPath.DownloadPath, true);
             yield return null;
@@ -224,7 +224,7 @@ namespace FENDEZA
         /// </summary>
         IEnumerator UpdateComplete()
         {
-            CreatFile(serverVersion.ToString(System.Globalization.CultureInfo.InvariantCulture), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
+            CreateFile(serverVersion.ToString(System.Globalization.CultureInfo.InvariantCulture), TPath.Sys_persistentDataPath, LOCAL_VERSION_PATH);
             yield return new WaitForEndOfFrame();
             QMonoSingleton<GameController>.I.RestartGame();
         }
@@ -241,7 +241,7 @@ namespace FENDEZA
             return full.StartsWith(root, StringComparison.Ordinal);
         }
 
-        void CreatFile(byte[] bytes, string savePath, string fileName)
+        void CreateFile(byte[] bytes, string savePath, string fileName)
         {
             TPath.CreateDirectory(savePath, true);
             FileStream stream = File.Create(savePath + fileName);
@@ -250,7 +250,7 @@ namespace FENDEZA
             stream.Dispose();
         }
 
-        void CreatFile(string text, string savePath, string fileName)
+        void CreateFile(string text, string savePath, string fileName)
         {
             FileStream stream = new FileStream(savePath + fileName, FileMode.Create);
             StreamWriter sw = new StreamWriter(stream);
