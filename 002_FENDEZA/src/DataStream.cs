@@ -66,8 +66,7 @@ namespace FENDEZA
 
         public string GetString()
         {
-            string field = GetField();
-            return field;
+            return GetField();
         }
 
         public bool GetBool()

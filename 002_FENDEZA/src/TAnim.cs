@@ -39,7 +39,6 @@ namespace FENDEZA
 		public static bool SwitchActionAnim(Animator animator, bool canRepeat, string stateName)
 		{
 			AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
-			AnimatorClipInfo[] s = animator.GetCurrentAnimatorClipInfo (0);
 
 
 			//是否可以重复播放

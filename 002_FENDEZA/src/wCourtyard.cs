@@ -52,9 +52,7 @@ namespace FENDEZA
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out var hit))
                 {
-                    Collider collider = hit.collider;
-
-                    _view.Touch(collider.gameObject);
+                    _view.Touch(hit.collider.gameObject);
                 }
             }
         }

@@ -74,8 +74,7 @@ namespace FENDEZA
         //触碰效果总判断
         public void Touch(GameObject Go)
         {
-            string nameTag = Go.name;
-            switch (nameTag)
+            switch (Go.name)
             {
                 case "Go_Boat":
                     if (TAnim.SwitchActionAnim(Ani_Boat, false, Ani_Boat.name.Split('_')[1] + "_Action"))

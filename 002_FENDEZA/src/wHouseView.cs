@@ -62,8 +62,7 @@ namespace FENDEZA
 
         public void Touch(GameObject obj)
         {
-            string nameTag = obj.name;
-            switch (nameTag)
+            switch (obj.name)
             {
                 case "Go_Photo":
                     TAnim.SwitchActionAnim(Ani_Photo, false, Ani_Photo.name.Split('_')[1] + "_Action");

@@ -47,7 +47,7 @@ namespace FENDEZA
 
         private void onSoundChanged(float volume)
         {
-            GameProfile.Config.soundVolume = (double)volume;
+            GameProfile.Config.soundVolume = volume;
             QMonoSingleton<AudioController>.I.SetSoundVolume();
         }
 
@@ -57,7 +57,7 @@ namespace FENDEZA
 
         private void onMusicChanged(float volume)
         {
-            GameProfile.Config.musicVolume = (double)volume;
+            GameProfile.Config.musicVolume = volume;
             QMonoSingleton<AudioController>.I.SetMusicVolume();
         }
     }

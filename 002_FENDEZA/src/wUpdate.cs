@@ -99,7 +99,6 @@ namespace FENDEZA
         /// <returns></returns>
         IEnumerator CheckVersion()
         {
-            WWWForm wwwForm = new WWWForm();
             WWW www = new WWW(TPath.GetWWWPath(LOCAL_VERSION_PATH));
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
@@ -174,7 +173,6 @@ namespace FENDEZA
             TPath.CreateDirectory(TPath.DownloadPath);
             Directory.Delete(TPath.DownloadPath, true);
             WWW www = null;
-            byte[] bytes;
             for (int i = 0; i < downloadList.Count; i++)
             {
                 downloadFilePath = downloadList[i].Split('|')[0];
@@ -202,8 +200,7 @@ namespace FENDEZA
                     isOver = true;
                     yield break;
                 }
-                bytes = www.bytes;
-                CreateFile(bytes, saveFilePath, saveFileName);
+                CreateFile(www.bytes, saveFilePath, saveFileName);
                 yield return new WaitForEndOfFrame();
             }
             www.Dispose();

@@ -47,8 +47,6 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    public class WWWForm { }
-
     public class AssetBundle : Object
     {
         string path;

@@ -107,11 +107,6 @@ namespace UnityEngine
         public bool IsName(string name) { return state == name; }
     }
 
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip { get; internal set; }
-    }
-
     /// <summary>Play(state) plays the controller's clip of that name (a clip of length 1 when there is none);
     /// the state is current while its clip plays.</summary>
     public class Animator : Behaviour
@@ -136,11 +131,6 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { state = player != null && player.playing ? state : null };
-        }
-
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
-        {
-            return player != null && player.playing ? new[] { new AnimatorClipInfo { clip = player.clip } } : new AnimatorClipInfo[0];
         }
     }
 }

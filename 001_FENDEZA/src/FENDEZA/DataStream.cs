@@ -83,8 +83,7 @@ namespace FENDEZA
         }
         public string GetString()
         {
-            string v = GetField();
-            return v;
+            return GetField();
         }
         public bool GetBool()
         {

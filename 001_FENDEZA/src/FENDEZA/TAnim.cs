@@ -30,7 +30,6 @@ namespace FENDEZA
         public static bool SwitchActionAnim(Animator animator, bool canRepeat, string stateName)
         {
             AnimatorStateInfo animatorInfo = animator.GetCurrentAnimatorStateInfo(0);
-            AnimatorClipInfo[] aaa = animator.GetCurrentAnimatorClipInfo(0);
             if (!canRepeat && animatorInfo.IsName(stateName))
                 return false;
             animator.Play(stateName, 0, 0);

@@ -160,11 +160,11 @@ namespace FENDEZA
                     MatureRoot.SetActive(true);
                     spriteRenderer.gameObject.SetActive(false);
                     col.enabled = true;
-                    int cropTime = crop.times;
+                    int times = crop.times;
                     int switchTime = 3;
                     foreach (Transform stage in MatureRoot.transform)
                     {
-                        if (cropTime >= switchTime)
+                        if (times >= switchTime)
                         {
                             stage.gameObject.SetActive(true);
                         }

@@ -93,17 +93,17 @@ namespace FENDEZA
 
         public void DoubleTouch(GameObject obj)
         {
-            if(obj.layer == 9)
+            if(obj.layer == (int)UnityLayer.House)
             {
                 foreach (Transform t in obj.GetComponentsInChildren<Transform>(true))
                 {
-                    t.gameObject.layer = 10;
+                    t.gameObject.layer = (int)UnityLayer.HouseOverview;
                 }
-            } else if(obj.layer == 10)
+            } else if(obj.layer == (int)UnityLayer.HouseOverview)
             {
                 foreach (Transform t in obj.GetComponentsInChildren<Transform>(true))
                 {
-                    t.gameObject.layer = 9;
+                    t.gameObject.layer = (int)UnityLayer.House;
                 }
             }
         }

@@ -138,12 +138,12 @@ namespace FENDEZA
                 Treasure_Items[i].transform.Find("Image").GetComponent<Image>().color = new Color(1, 1, 1, 0);
                 Treasure_Items[i].transform.Find("Num").GetComponent<Text>().text = "";
             }
-            int b = 0;
-            for (int a = 0; a < GameProfile.Profile.seeds.Count; a++)
+            int slotIndex = 0;
+            for (int seedIndex = 0; seedIndex < GameProfile.Profile.seeds.Count; seedIndex++)
             {
-                if (GameProfile.Profile.seeds[a].Count == 0) continue;
-                SetTreasure(Treasure_Items[b], GameProfile.Profile.seeds[a].ID, GameProfile.Profile.seeds[a].Count);
-                b++;
+                if (GameProfile.Profile.seeds[seedIndex].Count == 0) continue;
+                SetTreasure(Treasure_Items[slotIndex], GameProfile.Profile.seeds[seedIndex].ID, GameProfile.Profile.seeds[seedIndex].Count);
+                slotIndex++;
             }
         }
 
@@ -157,9 +157,7 @@ namespace FENDEZA
             Img_Treasure.SetNativeSize();
             Img_Treasure.color = new Color(1, 1, 1, 1);
 
-            string a = TreasureCount == -1 ? "N/A" : TreasureCount.ToString();
-
-            TreasureNum.text = a;
+            TreasureNum.text = TreasureCount == -1 ? "N/A" : TreasureCount.ToString();
         }
 
 

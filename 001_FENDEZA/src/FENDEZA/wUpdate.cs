@@ -102,7 +102,6 @@ namespace FENDEZA
         /// </summary>
         IEnumerator CheckVersion()
         {
-            WWWForm form = new WWWForm();
             WWW www = new WWW(TPath.GetWWWPath(LOCAL_VERSION_PATH));
             yield return www;
             if (!string.IsNullOrEmpty(www.error))
@@ -196,8 +195,7 @@ namespace FENDEZA
                     isOver = true;
                     yield break;
                 }
-                byte[] result = www.bytes;
-                CreateFile(result, downloadPath, fileName);
+                CreateFile(www.bytes, downloadPath, fileName);
                 yield return new WaitForEndOfFrame();
             }
             www.Dispose();
