@@ -26,15 +26,15 @@ namespace FENDEZA
             Action<AsyncOperation> onLoadCompleted = null)
         {
             NowLoadingScene = name;
-            AsyncOperation s = SceneManager.LoadSceneAsync(name, LoadSceneMode.Single);
-            s.allowSceneActivation = allowSceneActivation;
-            s.completed += onLoadCompleted_Default;
+            AsyncOperation operation = SceneManager.LoadSceneAsync(name, LoadSceneMode.Single);
+            operation.allowSceneActivation = allowSceneActivation;
+            operation.completed += onLoadCompleted_Default;
             if (null != onLoadCompleted)
             {
-                s.completed += onLoadCompleted;
+                operation.completed += onLoadCompleted;
             }
 
-            return s;
+            return operation;
         }
 
         public static void LoadingScene(string name, Action<AsyncOperation> onLoadCompleted = null)
